@@ -1,0 +1,207 @@
+using UnityEngine;
+
+public static class Timers
+{
+	public static int newSeedTime = GameControl.newSeedTime;
+	public static int zeroSeedTime = GameControl.zeroSeedTime;
+	public static int newPrizeTime = GameControl.newPrizeTime;
+	public static int newWorldTime = GameControl.newWorldTime;
+	public static int missYouTime = GameControl.missYouTime;
+	public static int seedShareTime = GameControl.seedShareTime;
+
+	private static int newSeedTimer;
+	private static int newPrizeTimer;
+	private static int newWorldTimer;
+	private static int seedShareTimer;
+
+	private static bool dailyPrizeEnable = true;
+	public static bool seedShareEnable = true;
+
+	private static string baseTimerKey = "BaseTimer";
+	private static string seedsTimerKey = "NewSeedTimer";
+	private static string prizeTimerKey = "NewPrizeTimer";
+	private static string worldTimerKey = "NewWorldTimer";
+	private static string prizeEnabledKey = "HasPrize";
+	private static string seedsShareTimerKey = "seedShareTimer";
+	private static string seedsShareEnabledKey = "seedShareEnable";
+
+	public static bool FirstNewPrizeAction = false;
+	public static bool FirstNewWorldAction = false;
+
+	public static bool EnableNewWorldTimer = false;
+	public static bool FirstDailyPrizeAction = false;
+	public static void Init()
+	{
+		int localDeltaTimer = 0;
+		if (PlayerPrefs.HasKey (baseTimerKey)) {
+			long tTicks = long.Parse (PlayerPrefs.GetString (baseTimerKey));
+			System.DateTime dTime = new System.DateTime (tTicks);
+			System.TimeSpan dTimeSpan = System.DateTime.Now - dTime;
+			localDeltaTimer = (int)dTimeSpan.TotalSeconds;
+		} else {
+			PlayerPrefs.SetString ("BaseTimer", System.DateTime.Now.Ticks.ToString ());
+			GameControl.CancelAllNotifications (); 
+		}
+		if (PlayerPrefs.HasKey (seedsTimerKey)) {
+			newSeedTimer = PlayerPrefs.GetInt (seedsTimerKey);
+			int n = 0;
+			if (newSeedTimer != zeroSeedTime) {
+				if (localDeltaTimer > newSeedTimer) {
+					int toll = 1;
+					n = localDeltaTimer - newSeedTimer;
+					toll += n / zeroSeedTime;
+					SackOfSeeds.Add (toll);
+				}else if (localDeltaTimer == newSeedTimer){
+					SackOfSeeds.Add (1);
+				} 
+				else {
+					NewSeedTimer -= localDeltaTimer;
+				}
+			}
+		} else {
+			newSeedTimer = newSeedTime;
+			PlayerPrefs.SetInt(seedsTimerKey, newSeedTime);
+			PlayerPrefs.Save ();
+		}
+		if (PlayerPrefs.HasKey (seedsShareTimerKey)) {
+			seedShareTimer = PlayerPrefs.GetInt (seedsShareTimerKey);
+			if (SeedShareTimer != seedShareTime)
+			{
+				SeedShareTimer -= localDeltaTimer;
+			}
+		} else {
+			seedShareTimer = seedShareTime;
+			PlayerPrefs.SetInt(seedsShareTimerKey, seedShareTime);
+			PlayerPrefs.Save ();
+		}
+		if (PlayerPrefs.HasKey (prizeTimerKey)) {
+			newPrizeTimer = PlayerPrefs.GetInt (prizeTimerKey);
+			if(NewPrizeTimer != newPrizeTime)
+			{
+				NewPrizeTimer -= localDeltaTimer;
+			}
+			else
+			{
+				FirstNewPrizeAction = true;
+			}
+		} else {
+			newPrizeTimer = newPrizeTime;
+			PlayerPrefs.SetInt(prizeTimerKey, newPrizeTime);
+			PlayerPrefs.Save ();
+			FirstNewPrizeAction = true;
+		}
+		if (PlayerPrefs.HasKey (worldTimerKey)) {
+			newWorldTimer = PlayerPrefs.GetInt (worldTimerKey);
+			if(NewWorldTimer != newWorldTime)
+			{
+				NewWorldTimer -= localDeltaTimer;
+				EnableNewWorldTimer = true;
+				if(World.unlockWindow != null)
+				{
+					World.unlockWindow.windowOpenOnce = true;
+				}
+			}
+			else
+			{
+				FirstNewWorldAction = true;
+			}
+		} else {
+			newWorldTimer = newWorldTime;
+			PlayerPrefs.SetInt(worldTimerKey, newWorldTime);
+			PlayerPrefs.Save ();
+			FirstNewWorldAction = true;
+			EnableNewWorldTimer = false;
+		}
+		if (PlayerPrefs.HasKey (prizeEnabledKey)) {
+			dailyPrizeEnable = PlayerPrefs.GetInt (prizeEnabledKey) > 0;
+		} else {
+			dailyPrizeEnable = true;
+			PlayerPrefs.SetInt(prizeEnabledKey, 1);
+			PlayerPrefs.Save ();
+			FirstDailyPrizeAction = true;
+		}
+		if (PlayerPrefs.HasKey (seedsShareEnabledKey)) {
+			seedShareEnable = PlayerPrefs.GetInt (seedsShareEnabledKey) > 0;
+		} else {
+			seedShareEnable = true;
+			PlayerPrefs.SetInt(seedsShareEnabledKey, 1);
+			PlayerPrefs.Save ();
+		}
+	}
+
+	public static void updateGlobalTimer(){
+		PlayerPrefs.SetString ("BaseTimer", System.DateTime.Now.Ticks.ToString());
+	}
+
+	public static int NewSeedTimer {
+		get { return Timers.newSeedTimer; } 
+		set {
+			Timers.newSeedTimer = Mathf.Max (0, value);
+			PlayerPrefs.SetInt (seedsTimerKey, Timers.newSeedTimer);
+			PlayerPrefs.Save ();
+		}
+	}
+	public static int SeedShareTimer {
+		get { return Timers.seedShareTimer; } 
+		set {
+			Timers.seedShareTimer = Mathf.Max (0, value);
+			PlayerPrefs.SetInt (seedsShareTimerKey, Timers.seedShareTimer);
+			PlayerPrefs.Save ();
+		}
+	}
+	public static bool SeedShareEnable {
+		get{ 
+			if (SackOfSeeds.sackIsFull) {
+				return false;
+			} else {
+				return seedShareEnable;	
+			}
+		} 
+		set {
+			seedShareEnable = value;
+			int n = (seedShareEnable)?1:0;
+			PlayerPrefs.SetInt (seedsShareEnabledKey, n);
+			PlayerPrefs.Save ();
+		}
+	}
+	public static int NewPrizeTimer {
+		get { return Timers.newPrizeTimer; } 
+		set {
+			Timers.newPrizeTimer = Mathf.Max (0, value);
+			PlayerPrefs.SetInt (prizeTimerKey, Timers.newPrizeTimer);
+			PlayerPrefs.Save ();
+		}
+	}
+	public static int NewWorldTimer {
+		get { return Timers.newWorldTimer; } 
+		set {
+			Timers.newWorldTimer = Mathf.Max (0, value);
+			PlayerPrefs.SetInt (worldTimerKey, Timers.newWorldTimer);
+			PlayerPrefs.Save ();
+		}
+	}
+	public static void ResetWorldTimer(){
+		NewWorldTimer = newWorldTime;
+		EnableNewWorldTimer = false;
+		FirstNewWorldAction = true;
+		if(World.unlockWindow != null)
+		{
+			World.unlockWindow.windowOpenOnce = false;
+		}
+		GameControl.CancelNotification (GameControl.notificationType.OpenBridge);
+	}
+	public static bool DailyPrizeEnable {
+		get {
+			if (GameControl.currentLevel < GameControl.DailyPrizeLevel) {
+				return false;
+			}
+			return Timers.dailyPrizeEnable;
+		} 
+		set {
+			Timers.dailyPrizeEnable = value;
+			int n = (Timers.dailyPrizeEnable)?1:0;
+			PlayerPrefs.SetInt (prizeEnabledKey, n);
+			PlayerPrefs.Save ();
+		}
+	}
+}
