@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using Soomla.Store;
 
 	public class GameEndWindow : MonoBehaviour {
 		

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using JMFUtility;
 
 public class GuideBoosters : MonoBehaviour {
 

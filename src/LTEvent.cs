@@ -4,7 +4,6 @@
 using UnityEngine;
 using Facebook.Unity;
 using UnityEngine.UI;
-using PI;
 using UnityEngine.Purchasing;
 
 public class LTEvent {

@@ -56,6 +56,8 @@ public class MenuControl : MonoBehaviour {
 		Boosters.Init();
 
 		World.Init();
+		Timers.Init();
+		Timers.updateGlobalTimer();
 
 
         //Test stats

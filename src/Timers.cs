@@ -65,9 +65,10 @@ public static class Timers
 		}
 		if (PlayerPrefs.HasKey (seedsShareTimerKey)) {
 			seedShareTimer = PlayerPrefs.GetInt (seedsShareTimerKey);
-			if (SeedShareTimer != seedShareTime)
+			if (SeedShareTimer != seedShareTime || PlayerPrefs.GetInt (seedsShareEnabledKey) == 0)
 			{
 				SeedShareTimer -= localDeltaTimer;
+				if (SeedShareTimer == 0) { SeedShareTimer = seedShareTime; SeedShareEnable = true; }
 			}
 		} else {
 			seedShareTimer = seedShareTime;
@@ -76,9 +77,10 @@ public static class Timers
 		}
 		if (PlayerPrefs.HasKey (prizeTimerKey)) {
 			newPrizeTimer = PlayerPrefs.GetInt (prizeTimerKey);
-			if(NewPrizeTimer != newPrizeTime)
+			if(NewPrizeTimer != newPrizeTime || PlayerPrefs.GetInt (prizeEnabledKey) == 0)
 			{
 				NewPrizeTimer -= localDeltaTimer;
+				if (NewPrizeTimer == 0) { NewPrizeTimer = newPrizeTime; DailyPrizeEnable = true; }
 			}
 			else
 			{
