@@ -46,8 +46,7 @@ namespace Facebook.Unity {
 		}
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<IResult> callback) {
-			string call = "LogInWithReadPermissions " + string.Join(",", permissions);
-			if (Answer(call, callback)) IsLoggedIn = true;
+			Answer("LogInWithReadPermissions " + string.Join(",", permissions), callback, true);
 		}
 
 		public static void LogOut() {
@@ -85,11 +84,11 @@ namespace Facebook.Unity {
 			return error;
 		}
 
-		// Answers the call through its callback; returns whether it succeeded.
-		static bool Answer(string call, Action<IResult> callback) {
+		// Answers the call through its callback (a successful login logs in first).
+		static void Answer(string call, Action<IResult> callback, bool login = false) {
 			string error = TakeFailure();
+			if (error == null && login) IsLoggedIn = true;
 			callback(new Result { Error = error, RawResult = error == null ? call : call + " failed: " + error });
-			return error == null;
 		}
 
 		static string Describe(Dictionary<string, object> parameters) {
