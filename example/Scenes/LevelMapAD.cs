@@ -32,7 +32,7 @@ public static class MapScene
 			cross.gameObject.At((w - 1) * WorldWidth + 13 * LevelStep, 0);
 			cross.bridgeOpen = Make.Img("BridgeOpen" + w, cross.gameObject).gameObject;
 			cross.bridgeClosed = Make.Img("BridgeClosed" + w, cross.gameObject).gameObject;
-			Button open = Make.Btn("OpenWorld (" + w + ")", crosses, null, "Open world");
+			Button open = Make.Btn("OpenWorld (" + w + ")", crosses);
 			LevelOpen lo = open.gameObject.AddComponent<LevelOpen>();
 			open.onClick.AddListener(lo.openWindown);
 		}
@@ -126,7 +126,7 @@ public static class MapScene
 		Make.Btn("ThanksClose", panel, b.Close, "OK");
 	}
 
-	// the golden store: five leaves packs with their store prices, the claim of free leaves
+	// the golden store: five leaves packs with their store prices, the claim of free leaves (shown leaf by leaf)
 	public static SelectShopType Store(GameObject ui)
 	{
 		GameObject root = Make.Obj("GoldenStore", ui);
@@ -144,11 +144,12 @@ public static class MapScene
 			Make.Txt("Price" + packs[i], b.gameObject).gameObject.AddComponent<ShowProductPrice>();
 			if (i == 0) Make.Img("discount20", b.gameObject);
 		}
-		s.GotGolden = Make.Obj("GotGolden", root);
+		GameObject leaves = Make.Obj("ShowLeaves", s.Leaves, typeof(ShowLeaves));
+		for (int i = 0; i < 5; i++) Make.Img("Leaf" + i, leaves);
+		// the free leaves message sits beside the store (the store hides itself as it wakes)
+		s.GotGolden = Make.Obj("GotGolden", ui);
 		Make.Txt("GotGoldenText", s.GotGolden);
 		Make.Btn("Claim", s.GotGolden, s.ClaimGolden, "");
-		GameObject leaves = Make.Obj("ShowLeaves", s.GotGolden, typeof(ShowLeaves));
-		for (int i = 0; i < 5; i++) Make.Img("Leaf" + i, leaves);
 		s.balance = Make.Txt("Balance", root);
 		s.effect = Make.Spr("ClaimEffect", root).gameObject;
 		Make.Btn("StoreGnome", root, s.OpenGnomeShop, "Gnome");
