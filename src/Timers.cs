@@ -45,7 +45,7 @@ public static class Timers
 		if (PlayerPrefs.HasKey (seedsTimerKey)) {
 			newSeedTimer = PlayerPrefs.GetInt (seedsTimerKey);
 			int n = 0;
-			if (newSeedTimer != zeroSeedTime) {
+			if (!SackOfSeeds.sackIsFull) {
 				if (localDeltaTimer > newSeedTimer) {
 					int toll = 1;
 					n = localDeltaTimer - newSeedTimer;
