@@ -109,8 +109,6 @@ public class InApp : MonoBehaviour, IStoreListener {
 		} else if (id == GameControl.TRAINING40) {
 			SackOfSeeds.SetTraining40();
 			GameControl.trackLevelInfo(GameControl.EventType.TP2);
-		} else if (id == GameControl.OPENWORLD) {
-			World.OpenNext();
 		}
 
 		GameControl.trackPurchaseInfo((float)product.metadata.localizedPrice, product.metadata.isoCurrencyCode, id);

@@ -15,6 +15,7 @@ public static class GameplayScene
 		Make.Obj("GamePlants", null, typeof(GamePlants));
 		Make.Cam();
 		GameObject ui = Make.Root();
+		Make.Img("LevelBackground", ui).gameObject.AddComponent<GameLevelMap>();
 		GameManager gm = Board(ui, false);
 		StartWindow(ui);
 
