@@ -12,17 +12,15 @@ public abstract class SceneEnv : TestEnv
 		Commands.Settle = 0.1f;
 		// A/B group B: levelmap2, the first guide on level 1, no direct move on to the next level, ads shown
 		PlayerPrefs.SetString("testAB", "BDG");
-		// (until the shipped level files exist) 130 plain levels
-		if (!File.Exists(Res("levelmap1.txt"))) Level(1, Record(0, 0, 10, 3, 6, new[] { "38/38/38", "38/38/38", "38/38/38" }));
 	}
 
-	// puts a record at line N of the three level files (created with copies of the record when missing)
+	// puts a record at line N of the three level files
 	protected void Level(int n, string record)
 	{
 		foreach (string f in new[] { "levelmap.txt", "levelmap1.txt", "levelmap2.txt" })
 		{
 			string path = Res(f);
-			var lines = File.Exists(path) ? File.ReadAllLines(path).ToList() : Enumerable.Repeat(record, 130).ToList();
+			var lines = File.ReadAllLines(path);
 			lines[n - 1] = record;
 			File.WriteAllLines(path, lines);
 		}
