@@ -709,7 +709,7 @@ public class GameManager : MonoBehaviour
 		string code = PlayerPrefs.GetString("levelComplete");
 		if (code.Length < level)
 			code = code.PadRight(Mathf.Max(level, GameControl.totalLevels), 'X');
-		if (GameControl.levelQuality > "XCBA".IndexOf(code[level - 1]))
+		if (GameControl.levelQuality > GameControl.LevelStatus(level))
 		{
 			code = code.Substring(0, level - 1) + GameControl.LevelQualityInChar() + code.Substring(level);
 			PlayerPrefs.SetString("levelComplete", code);
