@@ -322,6 +322,8 @@ public class AudioPlayer : MonoBehaviour
 	
 	public void toggleBGM ()
 	{
+		GameControl.enableMusic = !GameControl.enableMusic;
+		setBGM ();
 	}
 
 	/// <summary>

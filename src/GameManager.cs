@@ -90,7 +90,10 @@ public class GameManager : MonoBehaviour
 		}
 		LoadLevel();
 		if (!GameControl.usingEditor)
+		{
 			SeedPlant();
+			GameControl.audioPlayer.loadBGM();
+		}
 	}
 
 	void LoadLevel()
@@ -108,6 +111,7 @@ public class GameManager : MonoBehaviour
 		GameControl.levelCompleted = false;
 		GameControl.ordersCompleted = false;
 		GameControl.levelQuality = 0;
+		GameControl.levelQualityIncreased = false;
 		GameControl.Init(GameControl.Gold, 0, 0, 0, lv.strength, 0f);
 		GameControl.MovesLimitInit(lv.moves);
 		GameControl.Required = lv.strength;

@@ -158,6 +158,7 @@ public class MapMovement : MonoBehaviour
         }
         else
         {
+            moveMapToLevel = GameControl.currentLevel;
             SetMapPosition(GameControl.currentLevel);
 
 

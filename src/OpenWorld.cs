@@ -24,10 +24,16 @@ public class OpenWorld : MonoBehaviour {
 	}
 
 	void Start() {
-		OpenWorldAnim(World.IsOpen(worldId));
+		ShowBridge(World.IsOpen(worldId));
 	}
 
+	// World.Open: the bridge opens and the map moves over this cross on to the world's first level.
 	public void OpenWorldAnim(bool open) {
+		ShowBridge(open);
+		if (open) World.mapMovement.MoveMapCross(worldId, 1.5f);
+	}
+
+	void ShowBridge(bool open) {
 		bridgeOpen.SetActive(open);
 		bridgeClosed.SetActive(!open);
 	}

@@ -174,7 +174,7 @@ public class ShopSelector : MonoBehaviour {
 	{
 		Restart();
 		// With no seeds left, the GetSeeds window opens instead of the shop.
-		if (GameControl.seedsCounter > 0)
+		if (SackOfSeeds.Current() > 0)
 			Shop.SetActive(true);
 		else
 			GetSeeds.SetActive(true);

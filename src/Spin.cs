@@ -65,7 +65,7 @@ public class Spin : MonoBehaviour {
 			else if (prize < 0){
 						spinSpeed = 0f;
 						int degree = 360-Mathf.FloorToInt(current);
-						int sectors = degree/60;
+						int sectors = Mathf.Min(degree/60, 5);
 						prizeWindow.SetActive(true);
 						prizeImage.sprite = images[sectors].sprite;
 						prize = sectors+1;

@@ -94,7 +94,7 @@ public static class Timers
 		}
 		if (PlayerPrefs.HasKey (worldTimerKey)) {
 			newWorldTimer = PlayerPrefs.GetInt (worldTimerKey);
-			if(NewWorldTimer != newWorldTime)
+			if(NewWorldTimer != newWorldTime || EnableNewWorldTimer)
 			{
 				NewWorldTimer -= localDeltaTimer;
 				EnableNewWorldTimer = true;

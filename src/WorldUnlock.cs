@@ -17,8 +17,6 @@ public class WorldUnlock : MonoBehaviour {
 	/// </summary>
 	public bool windowOpenOnce = false;
 
-	private float elapsed = 0f;
-
 	void Awake() {
 		World.unlockWindow = this;
 		// The timer only runs after a first opening, also when Timers.Init found it running.
@@ -29,14 +27,8 @@ public class WorldUnlock : MonoBehaviour {
 	void Update() {
 		if (!Timers.EnableNewWorldTimer) return;
 
-		elapsed += Time.deltaTime;
-		if (elapsed >= 1f) {
-			int seconds = (int)elapsed;
-			elapsed -= seconds;
-			Timers.NewWorldTimer -= seconds;
-		}
-
-		int t = Timers.NewWorldTimer;
+		// Timers.Init takes the time since BaseTimer off the saved timer, as for the other timers.
+		int t = Mathf.Max(0, Timers.NewWorldTimer - SinceBaseTimer());
 		if (timeText != null) timeText.text = string.Format("{0:00}:{1:00}:{2:00}", t / 3600, t / 60 % 60, t % 60);
 
 		if (t <= 0) {
@@ -50,9 +42,15 @@ public class WorldUnlock : MonoBehaviour {
 		windowOpenOnce = true;
 		if (!Timers.EnableNewWorldTimer) {
 			Timers.EnableNewWorldTimer = true;
-			Timers.NewWorldTimer = Timers.newWorldTime;
-			GameControl.Notify(GameControl.notificationType.OpenBridge, System.DateTime.Now.AddSeconds(Timers.NewWorldTimer));
+			Timers.NewWorldTimer = Timers.newWorldTime + SinceBaseTimer();
+			GameControl.Notify(GameControl.notificationType.OpenBridge, System.DateTime.Now.AddSeconds(Timers.newWorldTime));
 		}
+	}
+
+	// whole seconds since Timers.Init last counted the timers
+	static int SinceBaseTimer() {
+		long ticks = long.Parse(PlayerPrefs.GetString("BaseTimer"));
+		return (int)(System.DateTime.Now - new System.DateTime(ticks)).TotalSeconds;
 	}
 
 	public void CloseWindow() {

@@ -14,6 +14,7 @@ public class JobTests : SceneEnv
 
 	static T Get<T>(string name) where T : Component => Host.AllObjects.First(g => g.name == name).GetComponent<T>();
 	static float MapX => Get<RectTransform>("MapContent").localPosition.x;
+	static double UnlockTimeLeft => TimeSpan.Parse(Get<Text>("UnlockTime").text).TotalSeconds;
 
 	// 1. the first scene sets up and opens the menu; the player's state starts at its initial values, kept
 	[Fact]
@@ -27,8 +28,8 @@ public class JobTests : SceneEnv
 		Assert.True(PlayerPrefs.HasKey("BaseTimer"));
 	}
 
-	// 2. the map plays the lobby music, the menu stops it; the music buttons play and pause it; the sound button
-	// mutes the effects (its own click too) and is kept
+	// 2. the map plays the lobby music, the menu stops it; the music button turns it off and on, kept over a
+	// restart; the sound button mutes the effects (its own click too) and is kept
 	[Fact]
 	public void MusicAndSoundFollowTheirButtons()
 	{
@@ -38,16 +39,22 @@ public class JobTests : SceneEnv
 		Assert.True(audio.bgmPlayer.isPlaying);
 		Tap("Back");
 		Assert.False(audio.bgmPlayer.isPlaying);
-		Tap("MusicOn");
-		Assert.True(audio.bgmPlayer.isPlaying);
-		Tap("MusicOff");
+		Tap("Music");
 		Assert.False(audio.bgmPlayer.isPlaying);
+		Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+		Tap("Music");
+		Assert.True(audio.bgmPlayer.isPlaying);
 		Wait(1);
 		Tap("Sound");
 		Assert.DoesNotContain(audio.players, p => p.isPlaying);
 		Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
 		Tap("Sound");
 		Assert.Contains(audio.players, p => p.isPlaying);
+		Tap("Music");
+		Restart();
+		Scenes.Start();
+		Tap("Play");
+		Assert.False(GameControl.audioPlayer.bgmPlayer.isPlaying);
 	}
 
 	// 3. the help window pages forward and back and closes after its last page; the test menu stays hidden
@@ -133,11 +140,13 @@ public class JobTests : SceneEnv
 		Wait(0.5f);
 		Assert.InRange(MapX, -3600, -3400);
 		World.Open(1);
+		Wait(3);
 		Run("drag -8000");
 		Assert.InRange(MapX, -8690, -3600);
 	}
 
-	// 5. a level button starts that level while the sack has a seed; an empty sack opens the seed shop instead
+	// 5. a level button starts that level, with a level track, while the sack has a seed; an empty sack opens
+	// the out-of-seeds window instead
 	[Fact]
 	public void ChoosingALevelNeedsASeed()
 	{
@@ -145,16 +154,17 @@ public class JobTests : SceneEnv
 		SackOfSeeds.Get(5);
 		Tap("Level1");
 		Assert.Equal(MapScene.Name, Run("scene"));
-		Assert.True(Shown("ShopPanel"));
+		Assert.True(Shown("GetSeedsPanel") && !Shown("ShopPanel"));
 		SackOfSeeds.Add(1);
 		Tap("Level1");
 		Assert.Equal((GameplayScene.Name, 1), (Run("scene"), GameControl.currentLevel));
 		Assert.Contains("StartLevel: Level 1", Run("texts"));
+		Assert.Contains(GameControl.audioPlayer.bgmPlayer.clip, GameControl.audioPlayer.bgm);
 	}
 
 	// 6. the next world's window opens by itself when the player reaches it and again from its cross button;
 	// the world opens for golden leaves (without them the store opens), for a Facebook share (a failed share
-	// opens nothing) or when its timer runs out
+	// opens nothing) or when its timer runs out (the time counted once); the map then moves into the world
 	[Theory]
 	[InlineData("UnlockBuy")]
 	[InlineData("UnlockShare")]
@@ -174,6 +184,10 @@ public class JobTests : SceneEnv
 			Assert.True(Shown("LeavesShop") && !World.IsOpen(1));
 			Tap("StoreClose");
 			Account.Add(GameControl.PriceOfOpenWorld);
+			// bought from a level of the open world through the cross button
+			GameControl.currentLevel = 5;
+			Scenes.Start(MapScene.Name);
+			Tap("OpenWorld (1)");
 			Tap(way);
 		}
 		else if (way == "UnlockShare")
@@ -185,17 +199,30 @@ public class JobTests : SceneEnv
 		}
 		else
 		{
-			Timers.NewWorldTimer = 2;
-			Wait(1.5f);
+			// time on the map counts once: in the window, and through the menu's Timers.Init
+			Away(100);
+			Wait(0.5f);
+			Assert.InRange(Timers.newWorldTime - 100 - UnlockTimeLeft, 0, 1);
+			Tap("Back");
+			Tap("Play");
+			Assert.InRange(Timers.newWorldTime - 100 - UnlockTimeLeft, 0, 1);
 			Assert.False(World.IsOpen(1));
-			Wait(1.5f);
+			Away(Timers.NewWorldTimer);
+			Wait(0.5f);
 		}
 		Assert.True(World.IsOpen(1) && Shown("BridgeOpen1") && !Shown("UnlockWindow"));
+		// the map moves over the opened cross on to the world's first level, where a map opened there stands
+		Wait(3);
+		float x = MapX;
+		GameControl.currentLevel = 14;
+		Scenes.Start(MapScene.Name);
+		Assert.Equal(x, MapX, 1);
 		Assert.Equal(0, Account.Current());
 	}
 
 	// 7. the start window shows the level and its strength; a success shows stars, score and strength in the end
-	// window; "replay" shows the saved stars in the start window, "next" starts the next level
+	// window; "replay" shows the saved stars in the start window, "next" starts the next level, which leaves
+	// the map no better result to show
 	[Fact]
 	public void StartAndEndWindowsOfALevel()
 	{
@@ -220,7 +247,7 @@ public class JobTests : SceneEnv
 		Run("swipe 1 3 2 3");
 		Wait(4);
 		Tap("EndNext");
-		Assert.Equal((GameplayScene.Name, L + 1), (Run("scene"), GameControl.currentLevel));
+		Assert.Equal((GameplayScene.Name, L + 1, false), (Run("scene"), GameControl.currentLevel, GameControl.levelQualityIncreased));
 	}
 
 	// 8. left idle, the two stones of a legal swap are suggested
@@ -243,6 +270,8 @@ public class JobTests : SceneEnv
 	public void OrdersAreCollectedAndCounted()
 	{
 		PlayerPrefs.SetInt("OrderBox", 1);
+		// a fixed seed: the product is placed off the plant's path (on it, the plant collects it at once)
+		UnityEngine.Random.InitState(1);
 		Level(L, Record(0, 0, 10, 5, 6, new[] { "30/30/31", "32/32/33", "34/34/35", "31/33/31", "32/35/32" }, ",1,0,0,1,1,1,0,2,1"));
 		GameManager gm = Play(L);
 		OrderManager om = gm.GetComponent<OrderManager>();
@@ -400,18 +429,23 @@ public class JobTests : SceneEnv
 		Assert.False(Shown("ThanksPanel"));
 	}
 
-	// 16. the daily prize wheel spins to a booster once, then waits for the next day
-	[Fact]
-	public void DailyPrizeWheelGivesOneBooster()
+	// 16. the daily prize wheel spins to a booster once, then waits for the next day; a wheel that stops where
+	// it started stands on the last of the six sectors
+	[Theory]
+	[InlineData(270f)]
+	[InlineData(0f)]
+	public void DailyPrizeWheelGivesOneBooster(float speed)
 	{
 		GameControl.currentLevel = GameControl.DailyPrizeLevel;
 		GameControl.OpenAllWorlds = true;
 		Scenes.Start(MapScene.Name);
+		Get<Spin>("Wheel").speed = speed;
 		Tap("DailyPrize");
 		Tap("SpinIt");
 		Wait(6);
 		Assert.True(Shown("PrizeResult"));
 		Assert.Equal(1, Boosters.Pick + Boosters.Rake + Boosters.Keys + Boosters.More3 + Boosters.More5 + Boosters.OrderBox);
+		Assert.True(speed > 0 || Boosters.OrderBox == 1);
 		Tap("PrizeOk");
 		Wait(1);
 		Assert.False(Shown("PrizeWindowPanel") || Get<Button>("DailyPrize").interactable);
@@ -481,7 +515,8 @@ public class JobTests : SceneEnv
 	}
 
 	// 18. editor limits: selectors stop at their bounds, entry and exit stay inside a narrowed board, only the
-	// level's stone colours can be painted, a short board does not scroll, level steps stop at the last level
+	// level's stone colours can be painted, a short board does not scroll, level steps stop at the last level,
+	// the settings' slot after it reads NEW
 	[Fact]
 	public void EditorKeepsItsLimits()
 	{
@@ -510,5 +545,9 @@ public class JobTests : SceneEnv
 		Scenes.Start(EditorScene.Name);
 		Tap("NextLevel");
 		Assert.Equal(130, GameControl.currentLevel);
+		GameControl.loadCreate = true;
+		Scenes.Start(EditorScene.Name);
+		Tap("LevelUp");
+		Assert.Contains("Level: NEW", Run("texts"));
 	}
 }

@@ -7,10 +7,6 @@ public class ProgressTests : TestEnv
 {
 	public ProgressTests() { StartGame(); }
 
-	// the program was left this many seconds ago
-	static void Away(int seconds) =>
-		PlayerPrefs.SetString("BaseTimer", DateTime.Now.AddSeconds(-seconds).Ticks.ToString());
-
 	// leaves are charged only when the balance covers them, and kept
 	[Fact]
 	public void AccountChargesOnlyWhatItHas()

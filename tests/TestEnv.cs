@@ -61,6 +61,10 @@ public abstract class TestEnv : IDisposable
 		Host.Reset();
 	}
 
+	// the timers were last counted (the program was left) this many seconds ago
+	protected static void Away(int seconds) =>
+		PlayerPrefs.SetString("BaseTimer", DateTime.Now.AddSeconds(-seconds).Ticks.ToString());
+
 	// the program ends and starts again: static state lost, PlayerPrefs read back from the file, StartGame
 	protected static void Restart()
 	{

@@ -22,6 +22,7 @@ public static class EditorScene
 			apear = Sel(screen, "Apear", 1, 50), maxAtBoard = Sel(screen, "MaxAtBoard", 1, 10),
 			orderType = Sel(screen, "OrderType", 0, 2, "Free", "NoBorders", "CloseToPlant"), mineral = Sel(screen, "Minerals", 0, 20),
 			fertilizer = Sel(screen, "Fertilizers", 0, 20), water = Sel(screen, "Waters", 0, 20), perApear = Sel(screen, "PerApear", 1, 5);
+		level.isLastNew = true;
 		EditorStart es = screen.AddComponent<EditorStart>();
 		es.level = level; es.width = width; es.height = height; es.entry = entry; es.exit = exit; es.moves = moves;
 		es.strength = strength; es.stones = stones; es.levelType = levelType; es.movesToFirstShow = firstShow;

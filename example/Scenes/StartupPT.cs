@@ -36,8 +36,7 @@ public static class StartupScene
 		Make.Btn("Help", m, () => help.SetActive(true), "Help");
 
 		// the AudioPlayer lives in the first scene
-		Make.Btn("MusicOn", m, () => GameControl.audioPlayer.toggleBGM(true), "Music on");
-		Make.Btn("MusicOff", m, () => GameControl.audioPlayer.toggleBGM(false), "Music off");
+		Make.Btn("Music", m, () => GameControl.audioPlayer.toggleBGM(), "Music");
 		Make.Btn("Sound", m, () => GameControl.audioPlayer.toggleFX(), "Sound");
 
 		Make.Fb("FBLogin", m, FbStatus.onLogin, true, fb => fb.FBLogin());
