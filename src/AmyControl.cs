@@ -34,8 +34,8 @@ public class AmyControl : MonoBehaviour
         {
             tip = tips.GetComponentInChildren<UnityEngine.UI.Image>();
             tipText = tips.GetComponentInChildren<UnityEngine.UI.Text>();
+            tip.gameObject.SetActive(false);
         }
-        tip.gameObject.SetActive(false);
         anim.state.SetAnimation(0, startAnimation, false);
         timer = Random.Range(1.9f, 4.0f);
     }
@@ -60,7 +60,7 @@ public class AmyControl : MonoBehaviour
         if (tipTimer > 0.0f)
         {
             tipTimer -= Time.deltaTime;
-            if (tipTimer <= 0.0f)
+            if (tipTimer <= 0.0f && tip != null)
             {
                 tip.gameObject.SetActive(false);
             }
@@ -82,6 +82,10 @@ public class AmyControl : MonoBehaviour
 
     public void ShowTip(string tipMessage = "")
     {
+        if (tip == null)
+        {
+            return;
+        }
         if (tipMessage == string.Empty)
         {
             tipText.text = GameControl.amyMoveTip;
@@ -116,5 +120,9 @@ public class AmyControl : MonoBehaviour
         finalTimer = 0.0f;
         timer = 0.0f;
         tipTimer = 0.0f;
+        if (tip != null)
+        {
+            tip.gameObject.SetActive(false);
+        }
     }
 }

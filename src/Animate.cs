@@ -144,7 +144,7 @@ public class Animate : MonoBehaviour {
 
 	public void Reset(){
 		run = false;
-		SetLevel (initialPosition);
+		SetLevel (0);
 	}
 	
 	void SetLevel(float y){

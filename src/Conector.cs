@@ -105,6 +105,7 @@ public class Conector : MonoBehaviour {
 			case connection.left:
 
 				render.sprite = branch.connectorSkin1Way[Random.Range(0,branch.connectorSkin1Way.Length)];
+				renderBack.sprite = branch.connectorSkin1WayBack[System.Array.IndexOf(branch.connectorSkin1Way, render.sprite)];
 				gameObject.transform.localScale = left;
 
 				break;
@@ -112,6 +113,7 @@ public class Conector : MonoBehaviour {
 			case connection.left2way:
 
 				render.sprite = branch.connectorSkin1Way[Random.Range(0,branch.connectorSkin1Way.Length)];
+				renderBack.sprite = branch.connectorSkin1WayBack[System.Array.IndexOf(branch.connectorSkin1Way, render.sprite)];
 				gameObject.transform.localScale = left;
 
 				break;
@@ -119,6 +121,7 @@ public class Conector : MonoBehaviour {
 			case connection.rigth:
 
 				render.sprite = branch.connectorSkin1Way[Random.Range(0,branch.connectorSkin1Way.Length)];
+				renderBack.sprite = branch.connectorSkin1WayBack[System.Array.IndexOf(branch.connectorSkin1Way, render.sprite)];
 				gameObject.transform.localScale = right;
 
 				break;
@@ -126,6 +129,7 @@ public class Conector : MonoBehaviour {
 			case connection.right2way:
 
 				render.sprite = branch.connectorSkin1Way[Random.Range(0,branch.connectorSkin1Way.Length)];
+				renderBack.sprite = branch.connectorSkin1WayBack[System.Array.IndexOf(branch.connectorSkin1Way, render.sprite)];
 				gameObject.transform.localScale = right;
 
 				break;
@@ -133,6 +137,7 @@ public class Conector : MonoBehaviour {
 			case connection.sideways:
 
 				render.sprite = branch.connectorSkin2Way[Random.Range(0,branch.connectorSkin2Way.Length)];
+				renderBack.sprite = branch.connectorSkin2WayBack[System.Array.IndexOf(branch.connectorSkin2Way, render.sprite)];
 				gameObject.transform.localScale = left;
 
 				break;
@@ -140,6 +145,7 @@ public class Conector : MonoBehaviour {
 			case connection.all3way:
 
 				render.sprite = branch.connectorSkin3Way[Random.Range(0,branch.connectorSkin3Way.Length)];
+				renderBack.sprite = branch.connectorSkin3WayBack[System.Array.IndexOf(branch.connectorSkin3Way, render.sprite)];
 				gameObject.transform.localScale = left;
 
 				break;

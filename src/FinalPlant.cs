@@ -54,7 +54,7 @@ public class FinalPlant : MonoBehaviour {
 	void Update () {
 		if (growthTimer > 0f) {
 			growthTimer -= Time.deltaTime;
-			float perc = growthTimer/growthTime;
+			float perc = Mathf.Max(growthTimer, 0f)/growthTime;
 			if(growthTimer < growthTime - sprutTime){
 				PlantGrowPhase1.SetActive(false);
 				PlantGrowPhase2.SetActive(true);

@@ -38,7 +38,7 @@ public class GameBoard
 						for (int j = 0; j < boardHeight; j++){
 				
 				if(board[i,j].panel.pnd.isEmpty==true)
-					return true;
+					continue;
 
 								if (board[i, j].isFilled == false || board[i, j].isFalling == true || board[i, j].isActive == false)
 										return false;

@@ -1114,7 +1114,7 @@ public static class GameControl {
 			if(value >=0)					TrainingProgram = value;
 			return TrainingProgram;
 		case BoosterType.TrainingProgramAdvanced:
-			if(value >= 0)					TrainingProgramAdvanced--;
+			if(value >= 0)					TrainingProgramAdvanced = value;
 			return TrainingProgramAdvanced;
 		default:
 			return 0;
@@ -1549,7 +1549,7 @@ public static class GameControl {
 	public static void FlyingScoreProducts(int value, Vector3 pos){
 		Vector3 initialPos = pos;
 		initialPos.y += flyingProductTextOffset*JMFUtils.gm.size;
-		FlyingNumber number = new FlyingNumber(pos,"X"+value.ToString(),flyingPoinsForProductsFont);
+		FlyingNumber number = new FlyingNumber(initialPos,"X"+value.ToString(),flyingPoinsForProductsFont);
 	}
 
 	public static FlyingNumber FlyingScoreBranch(int value, Vector3 pos){

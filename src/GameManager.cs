@@ -515,7 +515,7 @@ public class GameManager : MonoBehaviour
 			yield return null;
 			if (orders.currentPieces.Count < count)
 			{
-				// a product was picked up: the plant pauses for it, then goes on growing
+				// a product was picked up: the plant pauses for it, then stops growing for this move
 				count = orders.currentPieces.Count;
 				yield return new WaitForSeconds(0.6f);
 				continue;

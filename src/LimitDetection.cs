@@ -13,6 +13,11 @@ public class LimitDetection : MonoBehaviour
 		GameControl.onPowerChange += onPowerChanged;
 	}
 
+	void OnDestroy ()
+	{
+		GameControl.onPowerChange -= onPowerChanged;
+	}
+
 	void Update ()
 	{
 

@@ -35,6 +35,7 @@ public class MatchControl : MonoBehaviour
 
 	public void SetNormal()
 	{
+		isGold = false;
 		normal.SetActive(true);
 		gold.SetActive(false);
 	}

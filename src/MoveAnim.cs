@@ -23,7 +23,7 @@ public class MoveAnim : MonoBehaviour {
 		set{ 
 			originalScale = transform.localScale; 
 			targetScale = value;
-			animateScale =  (originalScale != targetScale);
+			animateScale |=  (originalScale != targetScale);
 		}
 	}
 
@@ -32,7 +32,7 @@ public class MoveAnim : MonoBehaviour {
 		set{ 
 			originalRotation = transform.rotation.eulerAngles; 
 			targetRotation = value;
-			animateScale =  (originalRotation != targetRotation);
+			animateScale |=  (originalRotation != targetRotation);
 		}
 	}
 
@@ -84,7 +84,6 @@ public class MoveAnim : MonoBehaviour {
 		step = target - transform.position;
 		step.z = 0f;
 		perc = 0f;
-		speed = 1f;
 
 		animateScale = false;
 	}

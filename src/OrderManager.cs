@@ -18,6 +18,7 @@ public class OrderManager : MonoBehaviour
     CollectOrders collect;
     bool isVertical;
     int getsMultiplier = 2;
+    int maxPlaceTries = 1000;
 
     // Use this for initialization
     void Start()
@@ -30,6 +31,11 @@ public class OrderManager : MonoBehaviour
 
         GameControl.onMovesChange += onMovesChanged;
 
+    }
+
+    void OnDestroy()
+    {
+        GameControl.onMovesChange -= onMovesChanged;
     }
 
     public void onMovesChanged (string value) {
@@ -149,11 +155,13 @@ public class OrderManager : MonoBehaviour
         BoardPosition pos = new BoardPosition(0, 0);
 
         bool hasError = true;
+        int tries = 0;
 
         if (maxWidth - min >= 1 || maxHeight - min >= 1)
         {
             do
             {
+                if (++tries > maxPlaceTries) return null;
                 pos.x = Random.Range(min, maxWidth + 1);
                 pos.y = Random.Range(min, maxHeight + 1);
 
@@ -221,11 +229,13 @@ public class OrderManager : MonoBehaviour
         bool hasError = true;
         bool searching = true;
         int exceptionQtd = 2; //1 - 3 matriz 3x3, 2 - 5 matriz 5x5
+        int tries = 0;
 
         if (maxWidth - min >= 1 || maxHeight - min >= 1)
         {
             do
             {
+                if (++tries > maxPlaceTries) return null;
 
                 pos.x = Random.Range(min, maxWidth + 1);
                 pos.y = Random.Range(min, maxHeight + 1);
@@ -279,6 +289,7 @@ public class OrderManager : MonoBehaviour
     {
         for (int i = 1; i <= qtd; i++)
         {
+            if (currentPieces.Count >= GameControl.maxAtBoard || currentPieces.Count >= GameControl.maxProductSpaces) yield break;
             OrderPiece temp = CreatePiece();
             if (temp != null)
             {
@@ -337,6 +348,8 @@ public class OrderManager : MonoBehaviour
                 break;
         }
 
+        if (pos == null) return null;
+
         float offsetX = isVertical ? matchEffectOffset : 0f;
         float offsetY = isVertical ? 0f : matchEffectOffset;
 
@@ -345,6 +358,12 @@ public class OrderManager : MonoBehaviour
         GameObject temp = (GameObject)Instantiate(piecePrefab, posToMove, Quaternion.identity);
 
         OrderPiece.orderType k = GetType();
+
+        if (k == OrderPiece.orderType.none)
+        {
+            Destroy(temp);
+            return null;
+        }
 
         temp.transform.localScale = k == OrderPiece.orderType.water ? scale2 * Vector3.one : scale * Vector3.one;
 
@@ -539,6 +558,8 @@ public class OrderManager : MonoBehaviour
         if (activeComment)
 		{
 			CommectDelayed(piece.position, 0);
+            piece.PlayBackwards();
+            Destroy(piece.gameObject, destroyPieceDelay);
         }
 		else
 		{

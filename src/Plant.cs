@@ -117,7 +117,7 @@ public class Plant : Nature {
 		yield return new WaitForSeconds (time);
 		Debug.Log ("AbortGrowth");
 		SleepPlant (false);
-
+		AbortGrowth ();
 	}
 
 	public void StartNewGrowth()
@@ -192,7 +192,7 @@ public class WorldSet
 	public WorldSprites worlds;
 }
 public static class WorldSets {
-	public static int totalWorlds = 5;
+	public static int totalWorlds = 10;
 	public static WorldSet[] sets = new WorldSet[totalWorlds];
 	static string baseDir = "Maps/";
 	public static bool loaded = false;

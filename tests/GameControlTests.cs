@@ -41,6 +41,7 @@ public class GameControlTests : TestEnv
 		GameControl.useProducts = true;
 		Assert.Equal(1, GameControl.Booster(BT.OrdersBox));
 		Assert.Equal(-1, GameControl.Booster(BT.Keys));
+		Assert.Equal(3, GameControl.Booster(BT.TrainingProgramAdvanced, 3));
 		BoostersBlackList.list.Add(new BlackList { boosterType = BT.Pickaxe, LevelsToAvoid = new[] { 20 } });
 		Assert.Equal(-1, GameControl.Booster(BT.Pickaxe));
 		GameControl.currentLevel = 21;

@@ -65,6 +65,17 @@ public class GameplayTests : SceneEnv
 		Assert.Contains("AmyTipText: " + GameControl.amyPTITip, Run("texts"));
 	}
 
+	// a hole scanned before a falling stone does not make the board stable
+	[Fact]
+	public void BoardWithAHoleIsStableOnlyWhenNothingFalls()
+	{
+		Level(L, Record(0, 0, 10, 3, 6, new[] { "30/30/31", "10/32/33", "34/35/34", "31/33/35" }));
+		GameManager gm = Play(L);
+		Assert.True(gm.gameBoard.IsStable());
+		gm.gameBoard.board[2, 3].piece.transform.position += Vector3.up;
+		Assert.False(gm.gameBoard.IsStable());
+	}
+
 	// the plant reaches the garden bed: success with a star saves the level's letter and shows the end window;
 	// too weak, or an order level with the orders missing, shows the fail window with its reason
 	[Theory]

@@ -277,10 +277,12 @@ public class JobTests : SceneEnv
 		OrderManager om = gm.GetComponent<OrderManager>();
 		Assert.Contains("MineralOrder: <color=#ff0000ff>0</color>/1", Run("texts"));
 		Run("swipe 1 3 2 3");
-		Assert.Equal(OrderPiece.orderType.mineral, Assert.Single(om.currentPieces).type);
+		GameObject product = Assert.Single(om.currentPieces).gameObject;
+		Assert.Equal(OrderPiece.orderType.mineral, product.GetComponent<OrderPiece>().type);
 		Tap("OrderBox");
 		Wait(3);
 		Assert.Empty(om.currentPieces);
+		Assert.True(product == null);
 		Assert.Equal(1, GameControl.mineralsCount);
 		Assert.True(Get<Image>("MineralOK").enabled);
 		Run("swipe 1 4 2 4");
@@ -289,6 +291,34 @@ public class JobTests : SceneEnv
 		string texts = Run("texts");
 		Assert.Contains("EndOrderInfo: " + GameControl.ordersCompletedText, texts);
 		Assert.Contains("EndMineralsCount: <color=#00ff00ff>1</color>/1", texts);
+	}
+
+	// a product on the plant's path is collected and stops the growth for that move; the next move grows on to the
+	// garden bed, and no product comes once the orders are done
+	[Fact]
+	public void ProductOnThePathStopsTheGrowthForTheMove()
+	{
+		Level(L, Record(0, 0, 10, 5, 6, new[] { "30/30/31", "32/33/32", "34/34/35", "31/31/33", "32/32/35" }, ",1,0,0,1,1,1,0,2,1"));
+		GameManager gm = Play(L);
+		// a fixed seed that puts the product on the plant's path
+		UnityEngine.Random.InitState(5);
+		Run("swipe 1 1 2 1");
+		Wait(3);
+		Assert.Equal((1, false, false), (GameControl.mineralsCount, gm.plant.IsExit, GameControl.gameEnd));
+		Run("swipe 2 1 2 2");
+		Wait(4);
+		Assert.True(GameControl.levelCompleted);
+	}
+
+	// no cell can take a product (the inner cells are holes): none is placed and play goes on
+	[Fact]
+	public void NoRoomForAProductPlacesNone()
+	{
+		Level(L, Record(0, 0, 10, 3, 6, new[] { "30/30/31/32/33", "32/10/10/33/34", "34/35/34/31/32", "31/33/35/34/31" }, ",1,0,0,1,1,1,1,2,1"));
+		GameManager gm = Play(L);
+		Assert.True(System.Threading.Tasks.Task.Run(() => Run("swipe 0 2 1 2")).Wait(5000));
+		Assert.Equal(1, GameControl.Moves);
+		Assert.Empty(gm.GetComponent<OrderManager>().currentPieces);
 	}
 
 	// 10. the +3 and +5 boosters add moves; boosters this level does not offer trade places with ones the player
