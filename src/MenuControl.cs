@@ -187,7 +187,7 @@ public class MenuControl : MonoBehaviour {
 				{
 					// No level map in this scene: the menu stays visible while the level map scene
 					// loads.
-					screenMenu.SetActive(true);
+					if (screenMenu != null) screenMenu.SetActive(true);
 					
 					UnityEngine.SceneManagement.SceneManager.LoadScene(GameControl.levelmapScene);
 				}

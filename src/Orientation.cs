@@ -104,7 +104,8 @@ public class Orientation : MonoBehaviour {
         
         logoTime -= Time.deltaTime;
 
-        if (logoTime <= 0)
+        // Only in the frame the logo time runs out; Start did it when it had none.
+        if (logoTime <= 0 && logoTime + Time.deltaTime > 0)
         {
             if (forceLandscape)
             {

@@ -84,9 +84,9 @@ public class Selector : MonoBehaviour {
 	}
 
 	public void Add(string number){
-		int num = int.Parse (number);
+		int num;
 
-		if (num >= min && num <= max) {
+		if (int.TryParse (number, out num) && num >= min && num <= max) {
 			value = num;
 
 			if (display != null) {

@@ -14,6 +14,7 @@ public class ShowProductPrice : MonoBehaviour {
 	public GameControl.goldenType productToShow = GameControl.goldenType.None;
 
 	private Text text;
+	private int fontSize;
 
 	// Use this for initialization
 	void Start () 
@@ -39,12 +40,14 @@ public class ShowProductPrice : MonoBehaviour {
 			// An empty price string leaves the text unchanged.
 			if (value.Length > 0)
 			{
+				if (fontSize == 0) fontSize = text.fontSize;
+				text.fontSize = fontSize;
 				// Reducir el tamaño del precio en caso de ser demasiado largo
 				if ( value.Length > 7 )
 				{
 					// Each character past 7 removes 2 points of font size, up to 16 in all; for
 					// example, a 10-character price loses 6. The reduction is taken from the
-					// current size, so repeated calls to Set keep lowering it.
+					// size the text had at the first price, so repeated calls to Set do not add up.
 					text.fontSize -= Mathf.Clamp(2 * (value.Length-7) , 0, 16);
 				}
 				text.text = value;

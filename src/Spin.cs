@@ -99,6 +99,7 @@ public class Spin : MonoBehaviour {
 		spinning = false;
 		timer = 1f;
 		prize = -1;
+		if (circle != null) Destroy (circle);
 		Bounce b = gameObject.GetComponentInParent<Bounce>();
 		prizeWindow.SetActive(false);
 		b.Close();
@@ -123,6 +124,7 @@ public class Spin : MonoBehaviour {
 	void SpinAnimation(bool start = true){
 			
 		if (start) {
+						if (circle != null) Destroy (circle);
 						circle = Instantiate (spinAnimation, Vector3.zero, Quaternion.identity) as GameObject;
 						circle.transform.parent = transform;
 						circle.transform.localPosition = new Vector3 (0f, 0f, -50f);
