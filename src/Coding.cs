@@ -91,6 +91,8 @@ public static class Coding {
 			if (inrows >= size){
 				inrows = 0;
 				current++;
+				if (current >= numb)
+					break;
 			}
 		}
 		return retVal;

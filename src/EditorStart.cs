@@ -396,13 +396,16 @@ public class EditorStart : MonoBehaviour
 					words[0+(9+GameControl.levels.boardHeight)]="0";
 					words[1+(9+GameControl.levels.boardHeight)]="0";
 					words[2+(9+GameControl.levels.boardHeight)]="0";
-					words[3+(9+GameControl.levels.boardHeight)]="0";
-					words[4+(9+GameControl.levels.boardHeight)]="0";
-					words[5+(9+GameControl.levels.boardHeight)]="0";
-					words[6+(9+GameControl.levels.boardHeight)]="0";
-					words[7+(9+GameControl.levels.boardHeight)]="0";
-					if(GameControl.levels.extras.Length>=9)
-						words[8+(9+GameControl.levels.boardHeight)]="0";
+					if(GameControl.levels.extras.Length>3)
+					{
+						words[3+(9+GameControl.levels.boardHeight)]="0";
+						words[4+(9+GameControl.levels.boardHeight)]="0";
+						words[5+(9+GameControl.levels.boardHeight)]="0";
+						words[6+(9+GameControl.levels.boardHeight)]="0";
+						words[7+(9+GameControl.levels.boardHeight)]="0";
+						if(GameControl.levels.extras.Length>=9)
+							words[8+(9+GameControl.levels.boardHeight)]="0";
+					}
 				}
 				changeIt=true;
 			}

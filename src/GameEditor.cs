@@ -126,8 +126,8 @@ public class GameEditor : MonoBehaviour
 		s+=GameControl.Stones.ToString()+",";
 		// Both camera fields come from the live GameManager here, not from the width table on the
 		// settings screen; each row is written from the piece codes at (column, row).
-		s+=gm.camera9x16.ToString()+",";
-		s+=gm.boardBackground.transform.localScale.x.ToString();
+		s+=gm.camera9x16.ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
+		s+=gm.boardBackground.transform.localScale.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		for(int i=0;i<gm.boardHeight;i++)
 		{
 			s+=",";

@@ -74,6 +74,7 @@ public class HelpWindow : MonoBehaviour {
 
         header.text = headers[index];
         content.text = contents[index];
+        if(index < logos.Length) image.sprite = logos[index];
         button.text = buttons[index];
 
         Bounce bounce = gameObject.GetComponentInChildren<Bounce>();

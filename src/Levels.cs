@@ -61,8 +61,8 @@ public class Levels {
 		moves = int.Parse (data [4]);
 		strength = int.Parse (data [5]);
 		stones = int.Parse (data [6]);
-		cameraSize = float.Parse (data [7]);
-		scale = float.Parse (data [8]);
+		cameraSize = float.Parse (data [7], System.Globalization.CultureInfo.InvariantCulture);
+		scale = float.Parse (data [8], System.Globalization.CultureInfo.InvariantCulture);
 
 		levelMap = new string[boardHeight];
 
@@ -132,7 +132,7 @@ public class Levels {
 
 		if (File.Exists (path)) {
 
-			ReadMap (fileName);
+			levelRawMap = File.ReadAllLines (path);
 			File.Delete (path); 
 
 		} else {

@@ -37,7 +37,7 @@ public class LoadLevelButton : MonoBehaviour
 	{
 		bool firstLevel = (GameControl.currentLevel % 13) == 0;
 		if (!firstLevel) {
-			if (GameControl.directlyToNextLevel) {
+			if (GameControl.directlyToNextLevel && SackOfSeeds.Current () > 0) {
 				LoadScene ();
 				return;
 			}

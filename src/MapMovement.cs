@@ -39,8 +39,8 @@ public class MapMovement : MonoBehaviour
 	int[] worlds = new int[10];
 
 	/// <summary>
-	/// Spring-back endpoints: CanMove sets them when a drag overshoots a border, and CoilEffect
-	/// eases x toward posEnd until it makes them equal.
+	/// Spring-back endpoints: CanMove sets them when a drag overshoots a border (and makes them
+	/// equal within range), and CoilEffect eases x toward posEnd until it makes them equal.
 	/// </summary>
 	float posStart;
 	float posEnd;
@@ -93,7 +93,7 @@ public class MapMovement : MonoBehaviour
         parameters["Level"] = GameControl.currentLevel;
         parameters["Gold"] = Account.Balance;
         parameters["Seeds"] = SackOfSeeds.AmountOfSeeds;
-        parameters["Current World"] = GameControl.currentLevel;
+        parameters["Current World"] = World.LevelToWorld()+1;
         parameters["Orientation"] = (GameControl.IsLandScape) ? "LandScape" : "Portrait";
         GameControl.trackLevelInfo(GameControl.EventType.LevelMapScreen, parameters, 0);
 	}
@@ -170,9 +170,9 @@ public class MapMovement : MonoBehaviour
             
             if (cross && levelStarted)
             {
-                // Level 26 gives world 2, the world the cross leads into.
+                // Level 26 gives world 2, the world the cross leads into; level 130 leads to none.
                 int wid = GameControl.currentLevel / 13;
-                if (!World.IsOpen(wid))
+                if (wid < 10 && !World.IsOpen(wid))
                 {
                     // The plain move is swapped for a move onto the cross plus the unlock window.
                     MoveAfterPlantAnimation = false;
@@ -320,7 +320,7 @@ public class MapMovement : MonoBehaviour
 			//inertia slide
 			if (inertia != 0f)
 			{
-				// Coasting after release; CanMove is called without overshoot, so the map stops at
+				// Coasting after release; CanMove is called without overshoot, so the slide ends at
 				// the border instead of springing.
 				Vector3 pos = rect.localPosition;
 
@@ -332,6 +332,7 @@ public class MapMovement : MonoBehaviour
 					rect.localPosition = pos;
 					rect2.localPosition = pos + btOffset;
 				}
+				else inertia = 0f;
 
 				// Keeps a (1 - deltaTime) share each frame, e.g. 750 becomes about 738 at 60 fps.
 				inertia = Mathf.Lerp(inertia, 0f, Time.deltaTime);
@@ -501,7 +502,7 @@ public class MapMovement : MonoBehaviour
 	/// <summary>
 	/// Decides whether x = pos is allowed. It must lie at least offset (100) inside left, and it
 	/// must not pass the limit of the last opened world. With overShoot, a drag up to coilExtra
-	/// past that limit is still allowed and a spring-back to the limit is queued.
+	/// past either limit is still allowed and a spring-back to the limit is queued.
 	/// </summary>
 	bool CanMove(float pos, bool overShoot = true)
 	{
@@ -512,7 +513,7 @@ public class MapMovement : MonoBehaviour
 		
 		if (overShoot && !first)
 		{
-			int extra = 0;
+			float extra = coilExtra;
 			
 			if (pos + offset <= left + extra)
 			{
@@ -558,6 +559,8 @@ public class MapMovement : MonoBehaviour
 			second = pos >= right;
 		}
 		
+		// Within range, no spring-back stays pending.
+		if (first && second) posStart = posEnd;
 		return first && second;
 	}
 	

@@ -134,17 +134,17 @@ public class ShopSelector : MonoBehaviour {
 
 		// Boton de programas
 		// programas comprados o principio de nivel extra (en este caso el jugador aun no ha llegado, es un intervalo inicial)
-		if (SackOfSeeds.TranningLevel == SackOfSeeds.tranningLevel20 || GameControl.currentLevel > SackOfSeeds.tranningLevel20 )
+		if (SackOfSeeds.TranningLevel == SackOfSeeds.tranningLevel40 || GameControl.currentLevel > SackOfSeeds.tranningLevel40 )
 		{
-			// The first matching branch wins: once tranningLevel20 is bought or passed, only the
-			// 40 program stays available.
-			tp20Button.interactable = false;
-			tp40Button.interactable = true;
-		}
-		else if (SackOfSeeds.TranningLevel == SackOfSeeds.tranningLevel40 || GameControl.currentLevel > SackOfSeeds.tranningLevel40 )
-		{
+			// The first matching branch wins: once tranningLevel40 is bought or passed, neither
+			// program stays available; once tranningLevel20 is, only the 40 program.
 			tp20Button.interactable = false;
 			tp40Button.interactable = false;
+		}
+		else if (SackOfSeeds.TranningLevel == SackOfSeeds.tranningLevel20 || GameControl.currentLevel > SackOfSeeds.tranningLevel20 )
+		{
+			tp20Button.interactable = false;
+			tp40Button.interactable = true;
 		}
 		else
 		{

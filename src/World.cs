@@ -50,7 +50,7 @@ public static class World
 	{
 		int open = FirstClosed();
 		Timers.ResetWorldTimer ();
-		if(LevelToWorld () + 1 == open || LevelToWorld (GameControl.currentLevel - 1) + 1 == open){
+		if(open < 10 && (LevelToWorld () + 1 == open || LevelToWorld (GameControl.currentLevel - 1) + 1 == open)){
 			Open (open);
 		}
 	}

@@ -79,6 +79,8 @@ public class DataTests : TestEnv
 		PlayerPrefs.SetString("levelComplete", "CBAACBCCAAABAC" + new string('X', 116));
 		string[] map = GameControl.LevelStatusMap();
 		Assert.Equal(map, Coding.Decode(Coding.Encode(map)));
+		// a code with its check digit in front has a half-character count that is not a multiple of the row size
+		Assert.Equal(10, Coding.Decode("5" + Coding.Encode(map)).Length);
 	}
 
 	// a code needs a check digit 4-9, enough plants for it, and only code characters

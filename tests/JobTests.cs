@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,6 +16,23 @@ public class JobTests : SceneEnv
 	static T Get<T>(string name) where T : Component => Host.AllObjects.First(g => g.name == name).GetComponent<T>();
 	static float MapX => Get<RectTransform>("MapContent").localPosition.x;
 	static double UnlockTimeLeft => TimeSpan.Parse(Get<Text>("UnlockTime").text).TotalSeconds;
+
+	// a finger down on the map, moved by each step in a frame of its own, lifted in the frame after the last
+	// step (a last step of 0 is a finger held still before it is lifted)
+	static void Flick(params float[] steps)
+	{
+		Vector3 p = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+		Host.MouseDown(p);
+		Host.Step();
+		foreach (float dx in steps)
+		{
+			p.x += dx;
+			Host.MouseMove(p);
+			Host.Step();
+		}
+		Host.MouseUp(p);
+		Host.Step();
+	}
 
 	// 1. the first scene sets up and opens the menu; the player's state starts at its initial values, kept
 	[Fact]
@@ -75,6 +93,12 @@ public class JobTests : SceneEnv
 		Assert.False(Shown("HelpPanel"));
 		Tap("Help");
 		Assert.Contains("HelpHeader: " + GameControl.helpHeaders[0], Run("texts"));
+		// closed on a later page, it opens again on the first page's logo too
+		Tap("HelpNext");
+		Tap("HelpClose");
+		Wait(1);
+		Tap("Help");
+		Assert.Equal("helpLogo0", Get<Image>("HelpImage").sprite.name);
 	}
 
 	// 3. back on the map after a starred level that is a multiple of levelsToShowRateUs, rate-us asks; "later"
@@ -139,10 +163,24 @@ public class JobTests : SceneEnv
 		Run("drag -8000");
 		Wait(0.5f);
 		Assert.InRange(MapX, -3600, -3400);
+		// flicked past the border, the map springs back once it stops; dragged past it and back inside, it stays
+		float border = MapX;
+		Flick(-50, -50, -50);
+		Wait(1);
+		Assert.Equal(border, MapX, 1);
+		Flick(-100, 300, 0);
+		Wait(1);
+		Assert.Equal(border + 200, MapX, 1);
 		World.Open(1);
 		Wait(3);
 		Run("drag -8000");
 		Assert.InRange(MapX, -8690, -3600);
+		// at the first level the map stands at its start; it follows a drag past that border and back
+		GameControl.currentLevel = 1;
+		Scenes.Start(MapScene.Name);
+		x = MapX;
+		Flick(100, -300, 0);
+		Assert.Equal(x - 200, MapX, 1);
 	}
 
 	// 5. a level button starts that level, with a level track, while the sack has a seed; an empty sack opens
@@ -218,6 +256,14 @@ public class JobTests : SceneEnv
 		Scenes.Start(MapScene.Name);
 		Assert.Equal(x, MapX, 1);
 		Assert.Equal(0, Account.Current());
+		// with all ten worlds open, the last level opens no unlock window, and no world opens past the last
+		PlayerPrefs.SetString("levelComplete", new string('C', 130));
+		World.Status = 1023;
+		GameControl.currentLevel = 130;
+		Scenes.Start(MapScene.Name);
+		Wait(1);
+		Assert.False(Shown("UnlockWindow"));
+		World.OpenNext();
 	}
 
 	// 7. the start window shows the level and its strength; a success shows stars, score and strength in the end
@@ -248,6 +294,14 @@ public class JobTests : SceneEnv
 		Wait(4);
 		Tap("EndNext");
 		Assert.Equal((GameplayScene.Name, L + 1, false), (Run("scene"), GameControl.currentLevel, GameControl.levelQualityIncreased));
+		// group A's "map" goes straight on to the next level, but to the map when no seed is left
+		PlayerPrefs.SetString("testAB", "ADG");
+		Play(L);
+		Run("swipe 1 3 2 3");
+		Wait(4);
+		SackOfSeeds.Get(SackOfSeeds.Current());
+		Tap("EndMap");
+		Assert.Equal((MapScene.Name, L), (Run("scene"), GameControl.currentLevel));
 	}
 
 	// 8. left idle, the two stones of a legal swap are suggested
@@ -410,6 +464,16 @@ public class JobTests : SceneEnv
 		Tap("PromiseOk");
 		Assert.Equal((5, 2), (SackOfSeeds.Current(), GameControl.Promisses));
 		Assert.True(Shown("PromiseThanksPanel"));
+		// past the 20 training levels only the 40 program is offered, and once it is bought (as the store grants
+		// it) neither
+		Tap("PromiseThanksOk");
+		GameControl.currentLevel = SackOfSeeds.tranningLevel20 + 1;
+		Tap("Seeds");
+		Tap("ShopTraining");
+		Assert.Equal((false, true), (Get<Button>("TP20").interactable, Get<Button>("TP40").interactable));
+		SackOfSeeds.SetTraining40();
+		Wait(0.1f);
+		Assert.Equal("TP40 is not interactable", Run("tap TP40"));
 	}
 
 	// 15. at the claim level the store offers the free leaves, counted in one by one; a pack bought in the store
@@ -512,6 +576,28 @@ public class JobTests : SceneEnv
 		Assert.DoesNotContain("?", Run("board"));
 		Tap("NewLevel");
 		Assert.True(Shown("EditorStart"));
+		// a level holding only its three order counts, made a normal level, is saved with its orders cleared
+		Level(4, Record(0, 0, 10, 3, 6, Open, ",1,0,0"));
+		GameControl.currentLevel = 4;
+		Scenes.Start(EditorScene.Name);
+		Tap("LevelTypeDown");
+		Tap("LevelTypeDown");
+		Tap("Create");
+		Assert.Equal(Record(0, 0, 10, 3, 6, Open, ",0,0,0"), new Levels().levelRawMap[3]);
+		// on a device whose locale writes decimal commas, a level is read and saved as it is
+		Level(5, Record(0, 0, 10, 3, 6, Open));
+		GameControl.currentLevel = 5;
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Scenes.Start(EditorScene.Name);
+			Tap("SaveLevel");
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(Record(0, 0, 10, 3, 6, Open), new Levels().levelRawMap[4]);
 	}
 
 	// 18. editor limits: selectors stop at their bounds, entry and exit stay inside a narrowed board, only the
