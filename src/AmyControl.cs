@@ -60,7 +60,7 @@ public class AmyControl : MonoBehaviour
         if (tipTimer > 0.0f)
         {
             tipTimer -= Time.deltaTime;
-            if (tipTimer <= 0.0f && tip != null)
+            if (tipTimer <= 0.0f)
             {
                 tip.gameObject.SetActive(false);
             }
