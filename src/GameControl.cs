@@ -18,16 +18,16 @@ public static class GameControl {
 	public const string TRAINING20 = "com.prirotec.seeds.training20";
 	public const string TRAINING40 = "com.prirotec.seeds.training40";
 
-	public const int Add_Leaves10 = (int)10;
-	public const int Add_Leaves50 = (int)50;
-	public const int Add_Leaves100 = (int)100;
-	public const int Add_Leaves200 = (int)200;
-	public const int Add_Leaves500 = (int)500;
-	public const int Add_Leaves1000 = (int)1000;
-	public const int Add_Leaves5000 = (int)5000;
-	public const int Add_OpenWorld = (int)00;
-	public const int Add_Training20 = (int)00;
-	public const int Add_Training40 = (int)00;
+	public const int Add_Leaves10 = 10;
+	public const int Add_Leaves50 = 50;
+	public const int Add_Leaves100 = 100;
+	public const int Add_Leaves200 = 200;
+	public const int Add_Leaves500 = 500;
+	public const int Add_Leaves1000 = 1000;
+	public const int Add_Leaves5000 = 5000;
+	public const int Add_OpenWorld = 0;
+	public const int Add_Training20 = 0;
+	public const int Add_Training40 = 0;
 	
 	public enum goldenType{
 		Golden10			= 0,
@@ -390,7 +390,7 @@ public static class GameControl {
 			return defaultColor;
 		}
 		private static Color RGBToColor(int R,int G,int B){
-			return new Color((float)R/255f,(float)G/255f,(float)B/255f);
+			return new Color(R/255f,G/255f,B/255f);
 		}
 	}
 
@@ -460,7 +460,7 @@ public static class GameControl {
 
 	public static int DailyPrizeLevel = 67;
 
-	public static int keyLevel = GameControl.Add_Leaves10;
+	public static int keyLevel = 10;
 
 	public static bool EnableTestMenu = false;
 	public static bool OpenAllWorlds = false;
@@ -590,8 +590,8 @@ public static class GameControl {
 	}
 
 	public static void trackLevelInfo(EventType eventLabel, string description = ""){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), (float)currentLevel, description);
-		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel.ToString(), (float)currentLevel, description);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), currentLevel, description);
+		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel.ToString(), currentLevel, description);
 	}
 	public static void trackLevelMoves(string Levelresult){
 		Dictionary<string,object> details = new Dictionary<string, object>();
@@ -599,14 +599,14 @@ public static class GameControl {
 		details.Add("LevelMoves", MovesLimit);
 		details.Add("PlayerMoves", Moves);
 		details.Add("PlayerNoMoves", JMFUtils.gm.NumberOfInvalidMoves);
-		if(facebook!=null) facebook.ReportGameEvent(EventType.TotalNoMovesPerLevel.ToString(), (float)currentLevel, details);
+		if(facebook!=null) facebook.ReportGameEvent(EventType.TotalNoMovesPerLevel.ToString(), currentLevel, details);
 	}
 	public static void trackLevelInfo(string eventLabel, string description = ""){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel, (float)currentLevel, description);
-		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel, (float)currentLevel, description);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel, currentLevel, description);
+		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel, currentLevel, description);
 	}
 	public static void trackLevelInfo(EventType eventLabel, Dictionary<string, object> gameEventParameters, int amount = 0){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), (float)amount, gameEventParameters);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), amount, gameEventParameters);
 		if(appsflyer!=null) {
 			Dictionary<string, string> stringParameters = new Dictionary<string, string>();
 			foreach (KeyValuePair<string,object> par in gameEventParameters) {
@@ -618,7 +618,7 @@ public static class GameControl {
 
 	}
 	public static void trackLevelInfo(string eventLabel, Dictionary<string, object> gameEventParameters, int amount = 0){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel, (float)amount, gameEventParameters);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel, amount, gameEventParameters);
 		if(appsflyer!=null) {
 			Dictionary<string, string> stringParameters = new Dictionary<string, string>();
 			foreach (KeyValuePair<string,object> par in gameEventParameters) {
@@ -632,7 +632,7 @@ public static class GameControl {
 		if(facebook!=null) {
 			Dictionary<string, object> gameEventParameters= new Dictionary<string, object>();
 			gameEventParameters.Add("Level",currentLevel.ToString());
-			facebook.ReportGameEvent(eventLabel.ToString(), (float)amount, gameEventParameters);
+			facebook.ReportGameEvent(eventLabel.ToString(), amount, gameEventParameters);
 		}
 		if(appsflyer!=null){
 			Dictionary<string, string> gameEventParameters= new Dictionary<string, string>();
@@ -642,12 +642,12 @@ public static class GameControl {
 		}
 	}
 	public static void trackGameInfo(EventType eventLabel, int amount, string description = ""){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), (float)amount, description);
-		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel.ToString(), (float)amount, description);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel.ToString(), amount, description);
+		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel.ToString(), amount, description);
 	}
 	public static void trackGameInfo(string eventLabel, int amount, string description = ""){
-		if(facebook!=null) facebook.ReportGameEvent(eventLabel, (float)amount, description);
-		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel, (float)amount, description);
+		if(facebook!=null) facebook.ReportGameEvent(eventLabel, amount, description);
+		if(appsflyer!=null) appsflyer.ReportGameEvent(eventLabel, amount, description);
 	}
 	public static void trackPurchaseInfo(float productPrice, string productCurrency, string productIdentifier){
 		if(facebook!=null) facebook.ReportBuyEvent(productPrice, productCurrency, productIdentifier);
@@ -1243,8 +1243,8 @@ public static class GameControl {
 	}
 
 	public static string[] LevelStatusMap(){
-		string[] codes = new string[Add_Leaves10];
-		for(int i = 0;i<Add_Leaves10;i++)
+		string[] codes = new string[Coding.numberOfWorlds];
+		for(int i = 0;i<Coding.numberOfWorlds;i++)
 		{
 			codes[i] = string.Empty;
 		}
@@ -1307,20 +1307,20 @@ public static class GameControl {
 				return 0;
 			}
 		}else return 0;
-		int min = 0; // X=0 Current;X=-1 Locked, C=1 Complete, B=2 Better; A=3 Excellent;
+		int status = 0; // X=0 Current;X=-1 Locked, C=1 Complete, B=2 Better; A=3 Excellent;
 		string pref = currentCode.Substring(level-1,1);
 		bool allowToPlay = false;
 		if(level>1)
 			allowToPlay = currentCode.Substring(level-2,1) != "X";//if the previous level is different from X, the current level is available
 		if(pref == "X")
-			min = allowToPlay?0:(level==1?0:(-1));
+			status = allowToPlay?0:(level==1?0:(-1));
 		else if(pref == "C")
-			min = 1;
+			status = 1;
 		else if(pref == "B")
-			min = 2;
+			status = 2;
 		else if(pref == "A")
-			min = 3;
-		return min;
+			status = 3;
+		return status;
 	}
 	
 	public static char LevelQualityInChar(){
@@ -1555,8 +1555,7 @@ public static class GameControl {
 	public static FlyingNumber FlyingScoreBranch(int value, Vector3 pos){
 		Vector3 origenPos = pos;
 		origenPos.x += flyingPointsOffsetForPlant*JMFUtils.gm.size;
-		FlyingNumber number = new FlyingNumber(origenPos,value);
-		return number;
+		return new FlyingNumber(origenPos,value);
 	}
 
 	public static void FlyingScoreCreateBonus(int value, Board b1){

@@ -39,18 +39,18 @@ public static class Timers
 			System.TimeSpan dTimeSpan = System.DateTime.Now - dTime;
 			localDeltaTimer = (int)dTimeSpan.TotalSeconds;
 		} else {
-			PlayerPrefs.SetString ("BaseTimer", System.DateTime.Now.Ticks.ToString ());
+			PlayerPrefs.SetString (baseTimerKey, System.DateTime.Now.Ticks.ToString ());
 			GameControl.CancelAllNotifications (); 
 		}
 		if (PlayerPrefs.HasKey (seedsTimerKey)) {
 			newSeedTimer = PlayerPrefs.GetInt (seedsTimerKey);
-			int n = 0;
+			int overdue = 0;
 			if (!SackOfSeeds.sackIsFull) {
 				if (localDeltaTimer > newSeedTimer) {
-					int toll = 1;
-					n = localDeltaTimer - newSeedTimer;
-					toll += n / zeroSeedTime;
-					SackOfSeeds.Add (toll);
+					int seedsToAdd = 1;
+					overdue = localDeltaTimer - newSeedTimer;
+					seedsToAdd += overdue / zeroSeedTime;
+					SackOfSeeds.Add (seedsToAdd);
 				}else if (localDeltaTimer == newSeedTimer){
 					SackOfSeeds.Add (1);
 				} 
@@ -132,7 +132,7 @@ public static class Timers
 	}
 
 	public static void updateGlobalTimer(){
-		PlayerPrefs.SetString ("BaseTimer", System.DateTime.Now.Ticks.ToString());
+		PlayerPrefs.SetString (baseTimerKey, System.DateTime.Now.Ticks.ToString());
 	}
 
 	public static int NewSeedTimer {
@@ -161,8 +161,7 @@ public static class Timers
 		} 
 		set {
 			seedShareEnable = value;
-			int n = (seedShareEnable)?1:0;
-			PlayerPrefs.SetInt (seedsShareEnabledKey, n);
+			PlayerPrefs.SetInt (seedsShareEnabledKey, (seedShareEnable)?1:0);
 			PlayerPrefs.Save ();
 		}
 	}
@@ -201,8 +200,7 @@ public static class Timers
 		} 
 		set {
 			Timers.dailyPrizeEnable = value;
-			int n = (Timers.dailyPrizeEnable)?1:0;
-			PlayerPrefs.SetInt (prizeEnabledKey, n);
+			PlayerPrefs.SetInt (prizeEnabledKey, (Timers.dailyPrizeEnable)?1:0);
 			PlayerPrefs.Save ();
 		}
 	}
