@@ -94,26 +94,26 @@ public class Branch : Nature {
 			
 			int rIndex = Random.Range (0, Root.Length);
 
-			Sprite skin = Root [rIndex];
-			root.GetComponent<SpriteRenderer> ().sprite = skin;
+			Sprite rootSkin = Root [rIndex];
+			root.GetComponent<SpriteRenderer> ().sprite = rootSkin;
 
-			Sprite skin2 = RootBack [rIndex];
-			SpriteRenderer render2 = null;
+			Sprite rootSkinBack = RootBack [rIndex];
+			SpriteRenderer renderBack = null;
 			YellowThing yt = root.GetComponentInChildren<YellowThing> ();
 			if (yt != null) {
-				render2 = yt.GetComponent<SpriteRenderer> ();
+				renderBack = yt.GetComponent<SpriteRenderer> ();
 
-				if (render2 != null) {
-					render2.sprite = skin2;
+				if (renderBack != null) {
+					renderBack.sprite = rootSkinBack;
 				}
 			}
 
 			float limit = size / 24;
-			float rotate = Random.Range (-limit, limit);
-			Vector3 pos2 = root.transform.localPosition;
-			pos2.y += rotate;
-			pos2.z -= 0.5f;
-			root.transform.localPosition = pos2;
+			float shift = Random.Range (-limit, limit);
+			Vector3 rootPos = root.transform.localPosition;
+			rootPos.y += shift;
+			rootPos.z -= 0.5f;
+			root.transform.localPosition = rootPos;
 
 			Vector3 flip = root.transform.localScale;
 			float dir = 1.0f - 2.0f * Random.Range (0, 2);

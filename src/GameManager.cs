@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
 
 	GamePiece NewPiece(Board b, Vector3 from)
 	{
-		GameObject g = (GameObject)Instantiate(stonePrefab, from, Quaternion.identity);
+		GameObject g = Instantiate(stonePrefab, from, Quaternion.identity);
 		g.transform.parent = transform;
 		GamePiece p = g.AddComponent<GamePiece>();
 		p.position = b.position;
@@ -342,7 +342,7 @@ public class GameManager : MonoBehaviour
 					{
 						pass.SetMatch();
 						Vector3 pos = gameBoard.board[x, y].position + (vertical ? new Vector3(size / 2f, 0f, -0.5f) : new Vector3(0f, size / 2f, -0.5f));
-						GameObject marker = (GameObject)Instantiate(matchPrefab, pos, Quaternion.Euler(0f, 0f, vertical ? 0f : 90f));
+						GameObject marker = Instantiate(matchPrefab, pos, Quaternion.Euler(0f, 0f, vertical ? 0f : 90f));
 						marker.transform.parent = transform;
 						pass.Add(marker);
 						added.Add(new int[]{x, y, v == 0 ? 1 : 0});

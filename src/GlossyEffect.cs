@@ -8,8 +8,8 @@ public class GlossyEffect {
 	SpriteRenderer backrender;
 	SpriteRenderer frontrender;
 	public GlossyEffect(Vector3 pos, float lifeTime){
-		GameObject prefab = new GameObject("glossy");
-		Object.Destroy(prefab,lifeTime);
+		GameObject glossy = new GameObject("glossy");
+		Object.Destroy(glossy,lifeTime);
 
 		GameObject gskin = new GameObject("glossyBack");
 		backrender = gskin.AddComponent<SpriteRenderer>();
@@ -17,7 +17,7 @@ public class GlossyEffect {
 		GlossyAnim anim = gskin.AddComponent<GlossyAnim>();
 		anim.startAnim(backrender, GameControl.glossyEffectTime);
 		gskin.transform.position = new Vector3(0f,0f,backZpos);
-		gskin.transform.parent = prefab.transform;
+		gskin.transform.parent = glossy.transform;
 
 		gskin = new GameObject("glossyFront");
 		frontrender = gskin.AddComponent<SpriteRenderer>();
@@ -25,9 +25,9 @@ public class GlossyEffect {
 		anim = gskin.AddComponent<GlossyAnim>();
 		anim.startAnim(frontrender, GameControl.glossyEffectTime);
 		gskin.transform.position = new Vector3(0f,0f,frontZpos);
-		gskin.transform.parent = prefab.transform;
+		gskin.transform.parent = glossy.transform;
 
-		prefab.transform.localScale = scale*prefab.transform.localScale;
-		prefab.transform.position = pos;
+		glossy.transform.localScale = scale*glossy.transform.localScale;
+		glossy.transform.position = pos;
 	}
 }

@@ -81,8 +81,8 @@ public class OrderManager : MonoBehaviour
                     
                     if (currentPieces.Count > 0 && gm.gameBoard.IsStable() && !GameControl.gameEnd)
                     {
-                        int pos = currentPieces.Count;
-                        for (int i = 0; i < pos; i++)
+                        int count = currentPieces.Count;
+                        for (int i = 0; i < count; i++)
                         {
                             if (currentPieces[i].isVertical)
                             {
@@ -115,8 +115,8 @@ public class OrderManager : MonoBehaviour
 
                     if (currentPieces.Count > 0 && gm.gameBoard.IsStable() && !GameControl.gameEnd)
                     {
-                        int pos = currentPieces.Count;
-                        for (int i = 0; i < pos; i++)
+                        int count = currentPieces.Count;
+                        for (int i = 0; i < count; i++)
                         {
                             if (currentPieces[i].isVertical)
                             {
@@ -357,19 +357,19 @@ public class OrderManager : MonoBehaviour
 
         GameObject temp = (GameObject)Instantiate(piecePrefab, posToMove, Quaternion.identity);
 
-        OrderPiece.orderType k = GetType();
+        OrderPiece.orderType type = GetRandomType();
 
-        if (k == OrderPiece.orderType.none)
+        if (type == OrderPiece.orderType.none)
         {
             Destroy(temp);
             return null;
         }
 
-        temp.transform.localScale = k == OrderPiece.orderType.water ? scale2 * Vector3.one : scale * Vector3.one;
+        temp.transform.localScale = type == OrderPiece.orderType.water ? scale2 * Vector3.one : scale * Vector3.one;
 
         OrderPiece orderPiece = temp.GetComponent<OrderPiece>();
 
-        orderPiece.SetType(k);
+        orderPiece.SetType(type);
 
         orderPiece.position = pos;
 
@@ -404,7 +404,7 @@ public class OrderManager : MonoBehaviour
     #region PRODUCTS
 
     //retorna um tipo de peça aleatória (água, mineral, fertilizante) a partir das necessidades do nível
-    public OrderPiece.orderType GetType()
+    public OrderPiece.orderType GetRandomType()
     {
         if (GameControl.mineralsOrder == 0 && GameControl.fertilizersOrder == 0 && GameControl.watersOrder == 0)
         {

@@ -50,11 +50,11 @@ public class Pass
         }
     }
 
-    public void Add(GameObject temp)
+    public void Add(GameObject newGround)
     {
         if (gold)
         {
-            GameObject.Destroy(temp);
+            GameObject.Destroy(newGround);
         }
         else
         {
@@ -62,23 +62,23 @@ public class Pass
             {
                 GameObject.Destroy(ground);
             }
-            ground = temp;
+            ground = newGround;
         }
     }
 
-    public void AddDPass(GameObject temp2)
+    public void AddDPass(GameObject newGround2)
     {
         //ordem dos dois passes definida internamente ao prefab
         if (gold)
         {
             if (ground2 == null)
             {
-                ground2 = temp2;
+                ground2 = newGround2;
                 ground2.transform.parent = ground.transform;
             }
             else
             {
-                GameObject.Destroy(temp2);
+                GameObject.Destroy(newGround2);
             }
         }
         else
@@ -87,7 +87,7 @@ public class Pass
             {
                 GameObject.Destroy(ground2);
             }
-            ground2 = temp2;
+            ground2 = newGround2;
             ground2.transform.parent = ground.transform;
         }
     }
