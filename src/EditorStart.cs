@@ -123,8 +123,8 @@ public class EditorStart : MonoBehaviour
 			orderType.value=0;
 			orderType.Refresh();
 			
-			bool mineralMoved=((GameControl.levels.mineralsOrder+GameControl.levels.fertilizersOrder+GameControl.levels.watersOrder)>0);
-			levelType.value=(mineralMoved) ? 2 : 0;
+			bool anyOrder=((GameControl.levels.mineralsOrder+GameControl.levels.fertilizersOrder+GameControl.levels.watersOrder)>0);
+			levelType.value=(anyOrder) ? 2 : 0;
 			levelType.Refresh();
 			
 			if(GameControl.levels.extras.Length>3)

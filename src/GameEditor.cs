@@ -144,18 +144,18 @@ public class GameEditor : MonoBehaviour
 		// left in GameControl.levels.
 		if(GameControl.levels.hasExtras)
 		{
-			string s1=",";
-			s1+=GameControl.levels.mineralsOrder.ToString()+",";
-			s1+=GameControl.levels.fertilizersOrder.ToString()+",";
-			s1+=GameControl.levels.watersOrder.ToString()+",";
-			s1+=GameControl.levels.maxAtBoard.ToString()+",";
-			s1+=GameControl.levels.movesToFirstShow.ToString()+",";
-			s1+=GameControl.levels.movesToApear.ToString()+",";
-			s1+=GameControl.levels.orderType.ToString()+",";
-			s1+=GameControl.levels.levelType.ToString()+",";
-			s1+=GameControl.levels.productsPerApear.ToString();
+			string extras=",";
+			extras+=GameControl.levels.mineralsOrder.ToString()+",";
+			extras+=GameControl.levels.fertilizersOrder.ToString()+",";
+			extras+=GameControl.levels.watersOrder.ToString()+",";
+			extras+=GameControl.levels.maxAtBoard.ToString()+",";
+			extras+=GameControl.levels.movesToFirstShow.ToString()+",";
+			extras+=GameControl.levels.movesToApear.ToString()+",";
+			extras+=GameControl.levels.orderType.ToString()+",";
+			extras+=GameControl.levels.levelType.ToString()+",";
+			extras+=GameControl.levels.productsPerApear.ToString();
 			
-			s+=s1;
+			s+=extras;
 		}
 		
 		GameControl.levels.SaveLevel(GameControl.currentLevel,s);

@@ -50,9 +50,9 @@ public class LevelButton : MonoBehaviour
 		plantGrass.transform.localScale = 0.8f * Vector3.one;
 
 		string name = gameObject.transform.parent.name;
-		int pos1 = name.IndexOf ('(') + 1;
-		int pos2 = name.IndexOf (')') - pos1;
-		int world = int.Parse (name.Substring (pos1, pos2));
+		int idStart = name.IndexOf ('(') + 1;
+		int idLength = name.IndexOf (')') - idStart;
+		int world = int.Parse (name.Substring (idStart, idLength));
 		if (world > WorldSets.totalWorlds) {
 			gameObject.SetActive (false);
 			return;

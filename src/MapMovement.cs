@@ -57,7 +57,7 @@ public class MapMovement : MonoBehaviour
     LevelButton[] levels;
 
 	GameObject openWorldButtons;
-	RectTransform rect2;
+	RectTransform buttonsRect;
 
 	Vector3 btOffset;
 
@@ -129,17 +129,17 @@ public class MapMovement : MonoBehaviour
 		range = left-right;
 		
 		rect = gameObject.GetComponent<RectTransform>();
-		rect2 = openWorldButtons.GetComponent<RectTransform>();
+		buttonsRect = openWorldButtons.GetComponent<RectTransform>();
 		
 		initial = rect.localPosition;
 
-        Vector3 v2 = initial;
-        v2.x -= range;
+        Vector3 end = initial;
+        end.x -= range;
         // Runs while left is still 0, so the far end is exactly 45900 units left of the start.
-        final = v2;
+        final = end;
 		
-		left = (int) Mathf.RoundToInt(initial.x);
-		right = (int) Mathf.RoundToInt(final.x);
+		left = Mathf.RoundToInt(initial.x);
+		right = Mathf.RoundToInt(final.x);
 		
 		offset = 100f;
 		
@@ -330,7 +330,7 @@ public class MapMovement : MonoBehaviour
 				{
 					pos.x = xChange;
 					rect.localPosition = pos;
-					rect2.localPosition = pos + btOffset;
+					buttonsRect.localPosition = pos + btOffset;
 				}
 				else inertia = 0f;
 
@@ -351,10 +351,10 @@ public class MapMovement : MonoBehaviour
 		
 		if (click)
 		{
-			float previous = Input.mousePosition.x;
+			float mouseX = Input.mousePosition.x;
 			
 			//change variance in drag
-			drag = previous - currentPosition.x;
+			drag = mouseX - currentPosition.x;
 			// Speed in units per second, e.g. a 12-unit move in a 0.016 s frame gives 750.
 			inertia = drag / Time.deltaTime;
 			
@@ -367,7 +367,7 @@ public class MapMovement : MonoBehaviour
 			{
 				pos.x = xChange;
 				rect.localPosition = pos;
-				rect2.localPosition = pos + btOffset;
+				buttonsRect.localPosition = pos + btOffset;
 			}
 		}
 	}
@@ -396,7 +396,7 @@ public class MapMovement : MonoBehaviour
 		}
 		
 		rect.localPosition = pos;
-		rect2.localPosition = pos + btOffset;
+		buttonsRect.localPosition = pos + btOffset;
 	}
 	
 	public void SetMapToEnd()
@@ -406,7 +406,7 @@ public class MapMovement : MonoBehaviour
 		pos.x = right;
 		
 		rect.localPosition = pos;
-		rect2.localPosition = pos + btOffset;
+		buttonsRect.localPosition = pos + btOffset;
 	}
 	
 	public void SetMapToPosition(float pos)
@@ -416,7 +416,7 @@ public class MapMovement : MonoBehaviour
 		np.x = pos;
 		
 		rect.localPosition = np;
-		rect2.localPosition = np + btOffset;
+		buttonsRect.localPosition = np + btOffset;
 	}
 	
 	public void SetMapToLevel(int levelId)
@@ -432,7 +432,7 @@ public class MapMovement : MonoBehaviour
         np.x = World.levelPosition[levelId] + iposX;
 
 		rect.localPosition = np;
-		rect2.localPosition = np + btOffset;
+		buttonsRect.localPosition = np + btOffset;
 	}
 	
 	public void SetMapToWorldCross(int worldId)
@@ -447,7 +447,7 @@ public class MapMovement : MonoBehaviour
 		}
 		
 		rect.localPosition = np;
-		rect2.localPosition = np + btOffset;
+		buttonsRect.localPosition = np + btOffset;
 	}
 	
 	//equal position relative to level distance
@@ -513,9 +513,7 @@ public class MapMovement : MonoBehaviour
 		
 		if (overShoot && !first)
 		{
-			float extra = coilExtra;
-			
-			if (pos + offset <= left + extra)
+			if (pos + offset <= left + coilExtra)
 			{
 				first = true;
 				posStart = pos;
@@ -589,7 +587,7 @@ public class MapMovement : MonoBehaviour
         // Moves from levelId toward levelId + 1 as t goes from 0 to 1.
         np.x = Mathf.Lerp(World.levelPosition[levelId] + iposX, World.levelPosition[levelId + 1] + iposX, t);
         rect.localPosition = np;
-        rect2.localPosition = np + btOffset;
+        buttonsRect.localPosition = np + btOffset;
     }
 
     public void MoveMapFromLevelToWorldCross(int levelId, int worldId, float t)
@@ -612,7 +610,7 @@ public class MapMovement : MonoBehaviour
 
         np.x = Mathf.Lerp(World.levelPosition[levelId] + iposX, wposX, t);
         rect.localPosition = np;
-        rect2.localPosition = np + btOffset;
+        buttonsRect.localPosition = np + btOffset;
     }
 
 
@@ -635,7 +633,7 @@ public class MapMovement : MonoBehaviour
 
         np.x = Mathf.Lerp(wposX, World.levelPosition[levelId] + iposX, t);
         rect.localPosition = np;
-        rect2.localPosition = np + btOffset;
+        buttonsRect.localPosition = np + btOffset;
     }
 
     public void MoveMapCross(int cross, float delay)
@@ -727,6 +725,6 @@ public class MapMovement : MonoBehaviour
 		
 		rect.localPosition = pos;
 		
-		this.rect2.localPosition = pos + btOffset;
+		this.buttonsRect.localPosition = pos + btOffset;
 	}
 }

@@ -39,14 +39,14 @@ public class MenuControl : MonoBehaviour {
 		float screenHeight = Screen.height;
 		
 		// Long side over short side, e.g. 1920x1080 gives 1.78 in either orientation.
-		float ratio1 = (screenWidth > screenHeight)? screenWidth/screenHeight : screenHeight/screenWidth;
-		float ratio2 = (GameControl.iPhoneRatio + GameControl.iPadRatio)/2.0f;
+		float screenRatio = (screenWidth > screenHeight)? screenWidth/screenHeight : screenHeight/screenWidth;
+		float middleRatio = (GameControl.iPhoneRatio + GameControl.iPadRatio)/2.0f;
 		
 		if (!GameControl.lockOrientation)
 		{
 			// Screens at least as elongated as the midpoint of the two reference ratios use iPhone
 			// mode, unless orientation is locked.
-			GameControl.isIphoneMode = (ratio1 >= ratio2);
+			GameControl.isIphoneMode = (screenRatio >= middleRatio);
 		}
 		
 

@@ -84,10 +84,10 @@ public class Selector : MonoBehaviour {
 	}
 
 	public void Add(string number){
-		int num;
+		int newValue;
 
-		if (int.TryParse (number, out num) && num >= min && num <= max) {
-			value = num;
+		if (int.TryParse (number, out newValue) && newValue >= min && newValue <= max) {
+			value = newValue;
 
 			if (display != null) {
 				display.text = (isLastNew && value == max)? "NEW" : value.ToString();

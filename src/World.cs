@@ -83,8 +83,7 @@ public static class World
 	}
 	public static int LevelToWorld()
 	{
-		int world = (GameControl.currentLevel-1)/13;
-		return world;
+		return (GameControl.currentLevel-1)/13;
 	}
 	public static int LevelToWorld(int level)
 	{
