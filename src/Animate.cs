@@ -158,8 +158,7 @@ public class Animate : MonoBehaviour {
 			this.GetComponent<RectTransform>().anchoredPosition3D = newPosition;
 		} else {
 			Vector3 r = gameObject.transform.rotation.eulerAngles;
-			float e = initialPosition+y;
-			r.z = e;
+			r.z = initialPosition+y;
 			gameObject.transform.eulerAngles = r;
 		}
 

@@ -30,8 +30,8 @@ public class GlowControl : MonoBehaviour {
 		renderer.enabled = state;
 
 		}
-		foreach (Animator var in anims) {
-			var.enabled = state;
+		foreach (Animator anim in anims) {
+			anim.enabled = state;
 		}
 
 
@@ -51,8 +51,8 @@ public class GlowControl : MonoBehaviour {
 			}
 			
 		}
-		foreach (Animator var in anims) {
-			var.enabled = state;
+		foreach (Animator anim in anims) {
+			anim.enabled = state;
 		}
 		
 		

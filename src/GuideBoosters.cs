@@ -299,7 +299,7 @@ public class GuideBoosters : MonoBehaviour {
         // Get style
         int style = int.Parse(messageText[id][0]);
         int levelId = int.Parse(messageText[id][1]);
-        int num = int.Parse(messageText[id][2]);
+        int imageNum = int.Parse(messageText[id][2]);
         string headText = messageText[id][3];
         string mainText = messageText[id][4];
 
@@ -316,13 +316,13 @@ public class GuideBoosters : MonoBehaviour {
 
         title.text = headText;
 		texts[0].text = mainText;
-        images[0].sprite = messageImages[num - 1];
+        images[0].sprite = messageImages[imageNum - 1];
 
         if (style == 2) {
-            int level2 = int.Parse(messageText[id + 1][2]);
+            int imageNum2 = int.Parse(messageText[id + 1][2]);
             string mainText2 = messageText[id + 1][4];
             texts[1].text = mainText2;
-            images[1].sprite = messageImages[level2 - 1];
+            images[1].sprite = messageImages[imageNum2 - 1];
         }
 
         textButton.text = messageButtonText;

@@ -26,8 +26,7 @@ public class LimitDetection : MonoBehaviour
 	public void onPowerChanged (string value)
 	{
 		if (image != null) {
-			float v = float.Parse (value);
-			if (v >= showValue) {
+			if (float.Parse (value) >= showValue) {
 				image.enabled = true;
 			} else {
 				image.enabled = false;

@@ -3,13 +3,13 @@ using UnityEngine.UI;
 
 public class ManageSeeds : MonoBehaviour
 {
-	LoadLevelButton level;
-	LoadSceneButton level2;
+	LoadLevelButton levelButton;
+	LoadSceneButton sceneButton;
 
 	void Start ()
 	{
-		level = GetComponent<LoadLevelButton> ();
-		level2 = GetComponent<LoadSceneButton> ();
+		levelButton = GetComponent<LoadLevelButton> ();
+		sceneButton = GetComponent<LoadSceneButton> ();
 		GameControl.replanted = false;
 	}
 	void Update ()
@@ -63,10 +63,10 @@ public class ManageSeeds : MonoBehaviour
 
 	private void LoadScene ()
 	{
-		if (level != null) {
-			level.LoadScene ();
-		} else if (level2 != null) {
-			level2.LoadScene ();
+		if (levelButton != null) {
+			levelButton.LoadScene ();
+		} else if (sceneButton != null) {
+			sceneButton.LoadScene ();
 		}
 	}
 }

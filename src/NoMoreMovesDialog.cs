@@ -17,9 +17,9 @@ public class NoMoreMovesDialog : MonoBehaviour {
 		FailOtherDialog = FailWindow.gameObject;
 		levelInfo.color = GameControl.fontColor;
 		levelInfo.fontSize = 48;
-		Outline t = levelInfo.gameObject.AddComponent<Outline> ();
-		t.effectColor = GameControl.outlineColor;
-		t.effectDistance = GameControl.outlineDistance;
+		Outline outline = levelInfo.gameObject.AddComponent<Outline> ();
+		outline.effectColor = GameControl.outlineColor;
+		outline.effectDistance = GameControl.outlineDistance;
 	}
 	
 	// Use this for initialization

@@ -71,8 +71,7 @@ public class Spin : MonoBehaviour {
 						prize = sectors+1;
 						spinning = false;
 						SpinAnimation(false);
-						GameControl.BoosterType t = prizeToType[sectors];
-						GameControl.BoosterAdd(t,1);
+						GameControl.BoosterAdd(prizeToType[sectors],1);
 						Timers.DailyPrizeEnable = false;
 
 				}
@@ -107,11 +106,10 @@ public class Spin : MonoBehaviour {
 
 
 
-	void SetAngle(float y){
+	void SetAngle(float angle){
 		
 		Vector3 rotation = transform.rotation.eulerAngles;
-		float val = initialPosition + y;
-		rotation.z = val;
+		rotation.z = initialPosition + angle;
 		transform.eulerAngles = rotation;
 		
 	}

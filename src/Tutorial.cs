@@ -309,9 +309,9 @@ public class Guide : MonoBehaviour
     {
         if (pos.x < 0 && pos.y < 0)
         {
-            int c_1 = GameControl.IsLandScape ? 5 : 6;
-            int c_0 = GameControl.IsLandScape ? 2 : 4;
-            manager.GameUICanvas1.sortingOrder = show ? c_1 : c_0;
+            int shownOrder = GameControl.IsLandScape ? 5 : 6;
+            int hiddenOrder = GameControl.IsLandScape ? 2 : 4;
+            manager.GameUICanvas1.sortingOrder = show ? shownOrder : hiddenOrder;
 
             if (GameControl.IsLandScape)
             {
@@ -342,9 +342,9 @@ public class Guide : MonoBehaviour
                 }
             }
 
-            manager.GameUIBarStar1.sortingOrder = show ? c_1 : c_0;
-            manager.GameUIBarStar2.sortingOrder = show ? c_1 : c_0;
-            manager.GameUIBarStar3.sortingOrder = show ? c_1 : c_0;
+            manager.GameUIBarStar1.sortingOrder = show ? shownOrder : hiddenOrder;
+            manager.GameUIBarStar2.sortingOrder = show ? shownOrder : hiddenOrder;
+            manager.GameUIBarStar3.sortingOrder = show ? shownOrder : hiddenOrder;
 
             if (GameControl.IsLandScape)
             {
