@@ -34,10 +34,7 @@ public static class Timers
 	{
 		int localDeltaTimer = 0;
 		if (PlayerPrefs.HasKey (baseTimerKey)) {
-			long tTicks = long.Parse (PlayerPrefs.GetString (baseTimerKey));
-			System.DateTime dTime = new System.DateTime (tTicks);
-			System.TimeSpan dTimeSpan = System.DateTime.Now - dTime;
-			localDeltaTimer = (int)dTimeSpan.TotalSeconds;
+			localDeltaTimer = SinceBaseTimer ();
 		} else {
 			PlayerPrefs.SetString (baseTimerKey, System.DateTime.Now.Ticks.ToString ());
 			GameControl.CancelAllNotifications (); 
@@ -129,6 +126,13 @@ public static class Timers
 			PlayerPrefs.SetInt(seedsShareEnabledKey, 1);
 			PlayerPrefs.Save ();
 		}
+	}
+
+	// whole seconds since the timers were last counted (BaseTimer)
+	public static int SinceBaseTimer(){
+		long tTicks = long.Parse (PlayerPrefs.GetString (baseTimerKey));
+		System.TimeSpan dTimeSpan = System.DateTime.Now - new System.DateTime (tTicks);
+		return (int)dTimeSpan.TotalSeconds;
 	}
 
 	public static void updateGlobalTimer(){

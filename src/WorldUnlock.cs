@@ -28,7 +28,7 @@ public class WorldUnlock : MonoBehaviour {
 		if (!Timers.EnableNewWorldTimer) return;
 
 		// Timers.Init takes the time since BaseTimer off the saved timer, as for the other timers.
-		int t = Mathf.Max(0, Timers.NewWorldTimer - SinceBaseTimer());
+		int t = Mathf.Max(0, Timers.NewWorldTimer - Timers.SinceBaseTimer());
 		if (timeText != null) timeText.text = string.Format("{0:00}:{1:00}:{2:00}", t / 3600, t / 60 % 60, t % 60);
 
 		if (t <= 0) {
@@ -42,15 +42,9 @@ public class WorldUnlock : MonoBehaviour {
 		windowOpenOnce = true;
 		if (!Timers.EnableNewWorldTimer) {
 			Timers.EnableNewWorldTimer = true;
-			Timers.NewWorldTimer = Timers.newWorldTime + SinceBaseTimer();
+			Timers.NewWorldTimer = Timers.newWorldTime + Timers.SinceBaseTimer();
 			GameControl.Notify(GameControl.notificationType.OpenBridge, System.DateTime.Now.AddSeconds(Timers.newWorldTime));
 		}
-	}
-
-	// whole seconds since Timers.Init last counted the timers
-	static int SinceBaseTimer() {
-		long ticks = long.Parse(PlayerPrefs.GetString("BaseTimer"));
-		return (int)(System.DateTime.Now - new System.DateTime(ticks)).TotalSeconds;
 	}
 
 	public void CloseWindow() {
